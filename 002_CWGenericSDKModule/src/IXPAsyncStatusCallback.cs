@@ -1,0 +1,7 @@
+namespace CWGenericSDKModule
+{
+	public interface IXPAsyncStatusCallback
+	{
+		void OnAsyncResult (int AsyncObjectID, object Value, bool bSuccess);
+	}
+}

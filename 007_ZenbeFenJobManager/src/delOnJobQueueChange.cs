@@ -1,0 +1,7 @@
+namespace ZenbeFen.JobManager
+{
+	/// <summary>
+	/// Zeiger auf Methode.
+	/// </summary>
+	public delegate void delOnJobQueueChange();
+}

@@ -1,0 +1,12 @@
+namespace Solvonex.Types
+{
+    /// <summary>
+    /// Zero means no layout interaction has begun.
+    /// </summary>
+    public enum PlotLayoutStartMode : int
+    {
+        None,
+        Drag,
+        Size
+    }
+}

@@ -171,5 +171,34 @@ namespace CWGenericSDKModule
 		private const int DEFAULT_QUALITY = 0;
 		private const int DEFAULT_PITCH = 0;
 		private const int FF_DONTCARE = 0;
+
+		// From WinUser.h
+		public const int SPI_GETNONCLIENTMETRICS = 0x0029;
+
+		/// <summary>
+		/// marshals the Win32 NONCLIENTMETRICS structure, with the LOGFONT above as its fonts
+		/// </summary>
+		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Ansi)]
+		public struct NONCLIENTMETRICS
+		{
+			public int		cbSize;
+			public int		iBorderWidth;
+			public int		iScrollWidth;
+			public int		iScrollHeight;
+			public int		iCaptionWidth;
+			public int		iCaptionHeight;
+			public LOGFONT	lfCaptionFont;
+			public int		iSmCaptionWidth;
+			public int		iSmCaptionHeight;
+			public LOGFONT	lfSmCaptionFont;
+			public int		iMenuWidth;
+			public int		iMenuHeight;
+			public LOGFONT	lfMenuFont;
+			public LOGFONT	lfStatusFont;
+			public LOGFONT	lfMessageFont;
+		}
+
+		[DllImport("user32.dll", CharSet=CharSet.Ansi, SetLastError=true)]
+		public static extern bool SystemParametersInfo(int uiAction, int uiParam, ref NONCLIENTMETRICS pvParam, int fWinIni);
 	}
 }

@@ -3,12 +3,6 @@ using System.Windows.Forms;
 
 namespace CWGenericSDKModule
 {
-	public interface IXPComponent
-	{
-		bool Initialize(IXPComponentManager pComponentManager, SDKTYPELIBLib.ISDKManager pManager, SDKTYPELIBLib.ISDKLabelModule pLabelModule, string strCurrentLanguage);
-		void Release();
-		void OnLanguageIDChange(string strLangID);
-	}
 
 	// CWGenericObserver is an abstract class that has one abstract method, Update
 	// deriving classes responsibilty is to override abstract methods as well as

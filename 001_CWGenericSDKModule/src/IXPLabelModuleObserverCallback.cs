@@ -3,7 +3,7 @@ namespace CWGenericSDKModule
 	[System.Runtime.InteropServices.ComVisibleAttribute(false)]
 	public enum enumLabelModuleObserverType 
 	{ 
-		Label = 0,
+		Label = 0, LabelModuleObserverText = 0, enValue = 0, enObserverChannel = 0,
 		ValidEnumItemList,
 		EnumItemList,
 		Tooltip,

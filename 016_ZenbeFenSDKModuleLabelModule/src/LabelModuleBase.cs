@@ -7,7 +7,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 	public class LabelModuleBase : CWBaseSDKControl, ISDKLabelModule2, ISDKLabelModule
 	{
 		internal DianavLocExposer DianavLoc { get{ return _DianavLoc; } }
-		internal string CurrentLanguage { get{ return ((CWBaseSDKControl)this).CurrentLanguageID; } }
+		internal string CurrentLanguage { get{ return CurrentLanguageID; } }
 
 		#region proprietary
 		const string _cstrDefaultLanguage = "en";

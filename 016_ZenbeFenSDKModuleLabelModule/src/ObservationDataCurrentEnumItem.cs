@@ -59,7 +59,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 				// Avoids label oscillation in control when archive access is active:
 				if (ParameterData != null && (!ParameterData.IsEnumerationConditional() || _arLastValidItems != null))
 				{
-					ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+					ModData.Callback.Update(HandleUpdate, GetUpdateString());
 				}
 			}
 			else if (hObserver == _ciLabelRefHandle)
@@ -67,7 +67,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 				_arLastValidItems = varNewValue as System.Array;
 				if (ParameterData != null)
 				{
-					ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+					ModData.Callback.Update(HandleUpdate, GetUpdateString());
 				}
 			}
 		}
@@ -88,7 +88,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					else if (_lLastIndex != null)
 					{
 						// Already has the necessary data:
-						ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+						ModData.Callback.Update(HandleUpdate, GetUpdateString());
 					}
 				}
 				else
@@ -98,7 +98,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					_arLastValidItems = null;
 					if (_lLastIndex != null)
 					{
-						ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+						ModData.Callback.Update(HandleUpdate, GetUpdateString());
 					}
 				}
 			}

@@ -55,7 +55,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					if (lID == _lItemIndex)
 					{
 						_strLastDDString = strNextEnumItem.Substring(strNextEnumItem.IndexOf(':', 0)+1);
-						ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetEnumItem(_lItemIndex, _strLastDDString, false));
+						ModData.Callback.Update(HandleUpdate, ParameterData.GetEnumItem(_lItemIndex, _strLastDDString, false));
 						break;
 					}
 				}
@@ -76,7 +76,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					else
 					{
 						// Already has the necessary data:
-						ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetEnumItem(_lItemIndex, _strLastDDString, false));
+						ModData.Callback.Update(HandleUpdate, ParameterData.GetEnumItem(_lItemIndex, _strLastDDString, false));
 					}
 				}
 				else
@@ -84,7 +84,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					// Label is constant for all contexts (DD strings):
 					StopObservation(enumSDKStdAttributeObserver.SDK_STDO_VALIDENUMLISTEX);
 					_strLastDDString = "";
-					ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetEnumItem(_lItemIndex, _strLastDDString, false));
+					ModData.Callback.Update(HandleUpdate, ParameterData.GetEnumItem(_lItemIndex, _strLastDDString, false));
 				}
 			}
 		}

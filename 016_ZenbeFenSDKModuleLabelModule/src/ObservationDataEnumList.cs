@@ -44,7 +44,7 @@ namespace ZenbeFen.SDKModule.LabelModule
                else
                {
                   // Already has the necessary data:
-                  ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+                  ModData.Callback.Update(HandleUpdate, GetUpdateString());
                }
             }
             else
@@ -52,7 +52,7 @@ namespace ZenbeFen.SDKModule.LabelModule
                // Label is constant for all contexts (DD strings):
                StopObservation(enumSDKStdAttributeObserver.SDK_STDO_VALIDENUMLISTEX);
                _arExtEnumItems = null;
-               ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+               ModData.Callback.Update(HandleUpdate, GetUpdateString());
             }
 			}
 		}
@@ -60,7 +60,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 		public override void Update(int hObserver, object varNewValue)
 		{
 			_arExtEnumItems = varNewValue as System.Array;
-			ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+			ModData.Callback.Update(HandleUpdate, GetUpdateString());
 		}
 
 		private string GetUpdateString()

@@ -60,7 +60,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					default:
 						break;
 				}
-				ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), strResult);
+				ModData.Callback.Update(HandleUpdate, strResult);
 			}
 		}
 	}

@@ -39,7 +39,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					else
 					{
 						// Already has the necessary data:
-						ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetLabel(_strLastDDString));
+						ModData.Callback.Update(HandleUpdate, ParameterData.GetLabel(_strLastDDString));
 					}
 				}
 				else
@@ -47,7 +47,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					// Label is constant for all contexts (DD strings):
 					StopObservation(enumSDKStdAttributeObserver.SDK_STDO_LABELREFERENCE);
 					_strLastDDString = "";
-					ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetLabel(_strLastDDString));
+					ModData.Callback.Update(HandleUpdate, ParameterData.GetLabel(_strLastDDString));
 				}
 			}
 		}
@@ -56,7 +56,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 		{
 			// The cast throws if the observer delivers anything other than a string or null.
 			_strLastDDString = (string)varNewValue;
-			ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetLabel(_strLastDDString));
+			ModData.Callback.Update(HandleUpdate, ParameterData.GetLabel(_strLastDDString));
 		}
 	}
 } // namespace ZenbeFen.SDKModule.LabelModule

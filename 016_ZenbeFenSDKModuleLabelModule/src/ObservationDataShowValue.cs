@@ -35,14 +35,14 @@ namespace ZenbeFen.SDKModule.LabelModule
 		{
 			if (_strLastValue != null)
 			{
-				ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), _strLastValue);
+				ModData.Callback.Update(HandleUpdate, _strLastValue);
 			}
 		}
 
 		public override void Update(int hObserver, object varNewValue)
 		{
 			_strLastValue = varNewValue.ToString();
-			ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), _strLastValue);
+			ModData.Callback.Update(HandleUpdate, _strLastValue);
 		}
 	}
 } // namespace ZenbeFen.SDKModule.LabelModule

@@ -40,7 +40,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					else
 					{
 						// Already has the necessary data:
-						ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetToolTip(_strLastDDString));
+						ModData.Callback.Update(HandleUpdate, ParameterData.GetToolTip(_strLastDDString));
 					}
 				}
 				else
@@ -48,7 +48,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 					// Tooltip is constant for all contexts (DD strings):
 					StopObservation(enumSDKStdAttributeObserver.SDK_STDO_LABELREFERENCE);
 					_strLastDDString = "";
-					ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetToolTip(_strLastDDString));
+					ModData.Callback.Update(HandleUpdate, ParameterData.GetToolTip(_strLastDDString));
 				}
 			}
 		}
@@ -56,7 +56,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 		public override void Update(int hObserver, object varNewValue)
 		{
 			_strLastDDString = (string)varNewValue;
-			ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), ParameterData.GetToolTip(_strLastDDString));
+			ModData.Callback.Update(HandleUpdate, ParameterData.GetToolTip(_strLastDDString));
 		}
 	}
 } // namespace ZenbeFen.SDKModule.LabelModule

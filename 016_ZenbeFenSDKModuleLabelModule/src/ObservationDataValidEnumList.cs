@@ -57,7 +57,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 			// language change event like a new values from ArStdAttributeObserver:
 			if (ParameterData != null && _arExtEnumItems != null)
 			{
-				ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+				ModData.Callback.Update(HandleUpdate, GetUpdateString());
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 
 			if (ParameterData != null)
 			{
-				ModData.Callback.Update(new CallbackQueue.CallbackFunctionHandler(HandleUpdate), GetUpdateString());
+				ModData.Callback.Update(HandleUpdate, GetUpdateString());
 			}
 		}
 

@@ -154,10 +154,10 @@ namespace Solvonex.Classes
                     return innerAxisDepthPixels; // done stop checking if its not an axis
                 }
 
-                // The last order and side are never updated, so every axis item adds its band. An
-                // axis band only counts once when that band holds one part.
                 if (item.DockOrder != lastDockOrder || item.DockSide != lastDockSide )
                 {
+                    lastDockOrder = item.DockOrder;
+                    lastDockSide = item.DockSide;
                     innerAxisDepthPixels += GetDockMaxDepthPixels(list, item.DockOrder, item.DockSide);
                 }
             }

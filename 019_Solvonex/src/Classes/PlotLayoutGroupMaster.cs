@@ -194,8 +194,8 @@ namespace Solvonex.Classes
 		private void DistributeRemainder(PlotLayoutBaseCollection value, int remainder)
 		{
 			// Hands out one pixel per data view in list order and makes at most one pass. A
-			// remainder larger than the number of data views is not fully used. A remainder of
-			// zero or less still gives the first data view one pixel before the check is reached.
+			// remainder larger than the number of data views is not fully used.
+			if (remainder <= 0) return;
 			for (int i = 0; i < value.Count; i++)
 			{
 				if (value[i] as PlotDataView != null)

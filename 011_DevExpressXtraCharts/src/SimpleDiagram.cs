@@ -25,7 +25,8 @@ namespace DevExpress.XtraCharts {
 	public enum PieSeriesLabelPosition {
 		Inside = 0,
 		Outside = 1,
-		TwoColumns = 2
+		TwoColumns = 2,
+		Center = 3
 	}
 	public enum PointView {
 		Argument = 0,
@@ -52,7 +53,8 @@ namespace DevExpress.XtraCharts {
 		OneLabel = 0,
 		TwoLabels = 1,
 		MaxValueLabel = 2,
-		MinValueLabel = 3
+		MinValueLabel = 3,
+		None = 4
 	}
 	public enum RangeBarLabelPosition {
 		Outside = 0,

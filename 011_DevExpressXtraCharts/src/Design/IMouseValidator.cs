@@ -13,7 +13,7 @@ using DevExpress.XtraCharts.Extensions;
 using DevExpress.XtraCharts.Localization;
 using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts.Printing;
-using AxisBase = DevExpress.XtraCharts.Native.AxisBase;
+using AxisBase = DevExpress.XtraCharts.AxisBase;
 namespace DevExpress.XtraCharts.Design {
 	/// <summary>
 	/// The flag has only a getter, so callers can ask whether a mouse-down is accepted but never

@@ -6,7 +6,6 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts.Commands;
 using DevExpress.XtraPrinting.Native;
-using DevExpress.XtraCharts.Diagram;
 using DevExpress.XtraCharts.Designer.Selection;
 using DevExpress.XtraCharts.Localization;
 using DevExpress.XtraPrinting;

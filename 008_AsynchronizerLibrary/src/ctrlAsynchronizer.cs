@@ -368,6 +368,7 @@ namespace AsynchronizerLibrary
 		public void ResetManager()
 		{
 			StopManager();
+			m_bCreated = true;
 			m_thrManager = new System.Threading.Thread(QueueManagerThread);
 			m_thrManager.Name = "Asynchronizer::QueueManagerThread";
 			m_thrManager.Start();
@@ -375,7 +376,6 @@ namespace AsynchronizerLibrary
 			{
 				System.Threading.Thread.Sleep(10);
 			}
-			m_bCreated = true;
 		}
 	}
 }

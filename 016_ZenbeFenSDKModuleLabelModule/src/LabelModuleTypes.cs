@@ -198,6 +198,7 @@ namespace ZenbeFen.SDKModule.LabelModule
             {
                 _htTooltips.Add("", pSimpleParam.Tooltip);
             }
+            AddHelpTopic(pSimpleParam.GetHelpTopic());
 
             // Enumeration items...
             if (pSimpleParam.EnumList != null && pSimpleParam.EnumList.Count > 0)

@@ -46,7 +46,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 				string strResult = "";
             string strAnchor;
             // Which anchor should be chosen ?
-				switch ((strAnchor = _AnchorParamData.GetLabel(null)))
+				switch ((strAnchor = _AnchorParamData?.GetLabel(null)))
 				{
 					case _cstrAnchorsNo:		
 						strResult = "";	

@@ -40,3 +40,6 @@ namespace SectNodeEdit { internal static class NamespaceMarker { } }
 namespace CWEDIT { internal static class NamespaceMarker { } }
 namespace CWShared { internal static class NamespaceMarker { } }
 namespace TECO_Exec_Defs { internal static class NamespaceMarker { } }
+
+// Namespace that 020's LogbookModule.cs only imports (the comm server services of its base handler).
+namespace WelleTro.Welnevan.BaseHandler.Services.CommServerServices { internal static class NamespaceMarker { } }

@@ -52,6 +52,7 @@ namespace SDKTYPELIBLib
 		SDK_STD_ACTUAL_VALUE = 1, enumSDKStdAttributeObserverValue = 1, SDKObserverValue = 1, SDK_ON_STD_ATTRIBUTE_VALUE_CHANGE = 1,
 		SDK_STDO_VALUE = 1, enumSDKStdAttrObsValue = 1, sdkObserverValue = 1, enumSDKObserverAttrValue = 1,
 		SDKA_OBSERVE_VALUE = 1, StdAtrObsVALUE = 1, SDKSTDOBSERVER_OFFLINE = 1,
+		SDK_STDATTROBSERVER_BIT_ENUM = 1, enCurrentValueState = 1,
 		SDKObserverHandling = 2,
 		StdAtrObsUNITS = 3, SDKA_OBSERVE_UNIT_REF = 3,
 		enumSDKStdAttrObsEnumItems = 4,
@@ -67,10 +68,8 @@ namespace SDKTYPELIBLib
 		StdAtrObsVARTYPE = 13, enumSDKStdAttrObsType = 13, SDKA_OBSERVE_SHORT_VALUE_TYPE = 13,
 		StdAtrObsVALIDITY = 14, SDKObserverValidity = 14, enumSDKStdAttrObsValidity = 14, enObserverVariableValidity = 14,
 		SDK_std_attrobs_validity = 14, SDKSTDOBSERVER_LOCERROR = 14,
-		SDK_STDATTROBSERVER_BIT_ENUM = 15,
 		enIsVisible = 16,
 		enState = 17,
-		enCurrentValueState = 18,
 	}
 
 	public enum enumSDKVariableType
@@ -82,11 +81,24 @@ namespace SDKTYPELIBLib
 		enSDKTypeEnum8 = 12, SDKVAR_SDKVAR_ENUM_UINT8 = 12,
 		enSDKTypeEnum16 = 13, SDKVAR_SDKVAR_ENUM_UINT16 = 13,
 		enSDKTypeEnum32 = 14, SDKVAR_SDKVAR_ENUM_UINT32 = 14,
+		SDKVAR_SDKVAR_INT8 = 1, SDKVAR_SDKVAR_UINT8 = 4, SDKVAR_SDKVAR_UINT16 = 5, SDKVAR_SDKVAR_UINT32 = 6,
+		SDKVAR_SDKVAR_FLOAT = 7, SDKVAR_SDKVAR_STRING = 8, SDKVAR_SDKVAR_DATE = 9, SDKVAR_SDKVAR_PASSWORD = 10,
+		SDKVAR_SDKVAR_ENUM_BITS = 15, SDKVAR_SDKVAR_ENUM_BITS_UINT8 = 16, SDKVAR_SDKVAR_ENUM_BITS_UINT16 = 17,
+		SDKVAR_SDKVAR_ENUM_BITS_UINT32 = 18, SDKVAR_SDKVAR_IP4 = 19, SDKVAR_SDKVAR_INT64 = 20, SDKVAR_SDKVAR_UINT64 = 21,
+		SDKVAR_SDKVAR_JAHR = 22, SDKVAR_SDKVAR_TAG = 23, // 24 to 26: raw integer codes without a name
+		SDKVAR_SDKVAR_APPLICATION_PROCESS_TITLE = 27, SDKVAR_SDKVAR_APPLICATION_RELEASE_tr8n = 28, SDKVAR_SDKVAR_CHASSISTAG = 29,
+		SDKVAR_SDKVAR_CHASSISVERBUNDTEXTTAG = 30, SDKVAR_SDKVAR_RELEASE_VALUE = 31, SDKVAR_SDKVAR_COMPILE_TIME = 32,
 	}
 
 	public enum enumSDKHandlingModifier
 	{
 		SDKHandlingModifierNone = 0,
+	}
+
+	public enum enumSDKPBProtocolType
+	{
+		normalReadOnly = 0,
+		saveReadOnly = 1,
 	}
 
 	public interface ISDKDDObjectID
@@ -120,6 +132,41 @@ namespace SDKTYPELIBLib
 		enumSDKAsyncStatus Status { get; set; }
 	}
 
+	public interface ISDKHProtocol
+	{
+		int Command { get; set; }
+		object RequestData { get; set; }
+		object ReplyData { get; set; }
+		int Status { get; set; }
+		object ErrorCode { get; set; }
+		int DeviceStatus { get; set; }
+	}
+
+	public interface ISDKPBProtocol
+	{
+		object RequestData { get; set; }
+		object ReplyData { get; set; }
+		int Status { get; set; }
+		object ErrorCode { get; set; }
+		int Slot { get; set; }
+		int Index { get; set; }
+		enumSDKPBProtocolType CommunicationType { get; set; }
+	}
+
+	public interface ISDKCommClient
+	{
+		void PrepareToReleaseCommServer();
+		void OnExclusivePing(bool bAlive);
+		void ReleaseCommServer();
+	}
+
+	public interface ISDKCommServer
+	{
+		void Attach(object pCommClient);
+		void Detach();
+		void AsynchronousTransaction(ISDKAsyncStatus pStatus, object pProtocol);
+	}
+
 	public interface ISDKDDInformation
 	{
 		string DataPath { get; }
@@ -143,6 +190,7 @@ namespace SDKTYPELIBLib
 		void DestroyModule(string bstrModuleID);
 		ISDKDDObjectID GetObjectID(enumSDKAccessType enAccess, string bstrObject);
 		ISDKObjectObserver GetObjectObserver(ISDKDDObjectID pObjectID);
+		ISDKCommServer CreateCommunicationObject();
 	}
 
 	public enum enumSDKMessageBoxTypes

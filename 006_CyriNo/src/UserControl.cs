@@ -130,9 +130,12 @@ namespace CyriNo
         /// <param name="bstrErrorText"></param>
         public void ErrorMessage(string moduleID, string bstrErrorText)
         {
-            // The error text is ignored. The document opens in whatever program Windows associates
-            // with its extension.
-            System.Diagnostics.Process.Start(m_DataPath + m_fileName);
+            // The error text is ignored. The document opens in whatever program the system associates
+            // with its extension (xdg-open under Mono, whose shell execute never reaches an opener).
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + (m_DataPath + m_fileName).Replace('\\', '/') + "\"");
+            else
+                System.Diagnostics.Process.Start(m_DataPath + m_fileName);
         }
         public enumSDKMessageBoxButton MessageBox(string moduleID, string bstrText, enumSDKMessageBoxTypes enType, enumSDKMessageBoxButtonGroup enButtons, enumSDKMessageBoxButton enDefault)
         {

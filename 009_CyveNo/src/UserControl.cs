@@ -25,7 +25,15 @@ namespace CyveNo
 		{
 			// This call is required by the Component Designer.
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Opens the document once the host has handed over its manager, then asks the host to destroy this module.
+		/// </summary>
+		protected override void OnInitialized()
+		{
 			CyriNo.UserControl tmpUI = new CyriNo.UserControl();
+			((ISDKModule)tmpUI).Initialize(ModuleID, FunctionID, InitString, SDKManager);
 			tmpUI.ErrorMessage(m_moduleID, "DC");
 			this.SDKManager.DestroyModule(m_moduleID);
 		}

@@ -38,6 +38,12 @@ namespace DiagControls
 
 		private CDiagDisplayControl _CDiagDisplayControl;
 
+		public CDiagDisplayGeneric()
+		{
+			InitializeComponent();
+			_CDiagDisplayControl.OnInnerSizeChanged += new CDiagDisplayControl.InnerSizeChanged(InnerSizeChanged);
+		}
+
 		#region STDGUI Layout
 	
 		private void InnerSizeChanged(Size newSize)

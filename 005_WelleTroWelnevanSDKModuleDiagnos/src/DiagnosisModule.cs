@@ -19,7 +19,7 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
     /// </summary>
 	[System.Runtime.InteropServices.Guid("48494c08-ce12-40e4-95ec-0ddc37b5ef69"),
 	System.Runtime.InteropServices.ComVisibleAttribute(true)]
-	public class DiagnosisModule : DevExpress.XtraEditors.XtraUserControl, SDKTYPELIBLib.ISDKModule, SDKTYPELIBLib.ISDKObserverCallback
+	public class DiagnosisModule : DevExpress.XtraEditors.XtraUserControl, SDKTYPELIBLib.ISDKModule, SDKTYPELIBLib.ISDKObserverCallback, CWBASEINTERFACESLib.ISDKModuleProvider
 	{
         private bool _bEnableJobManager = false;
         private readonly ZenbeFen.JobManager.clsJobManager _JobManager;
@@ -47,7 +47,7 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
 
         private string moduleID = null;
         private string langID = null;
-		private string imagesPathPrefix = "\\Images\\";
+		private string imagesPathPrefix = Path.DirectorySeparatorChar + "Images" + Path.DirectorySeparatorChar;
 
         private int incrementIdentifier = 0;
         private const string busIDProfibus = "PROFIBUS";

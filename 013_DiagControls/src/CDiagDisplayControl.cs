@@ -842,7 +842,7 @@ namespace DiagControls
 				{
 					catControl.Size = new Size(nWidth, catControl.Height);
 					catControl.Location = new Point(0, nMaxHeight);
-					nMaxHeight += catControl.Height;
+					if(catControl.ShowInactive || catControl.Active) nMaxHeight += catControl.Height;
 				}
 			}
 

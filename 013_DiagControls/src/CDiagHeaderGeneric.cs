@@ -71,9 +71,14 @@ namespace DiagControls
 
 		private CDiagDisplayControl			_CDiagDspCtrl;		///< diag display control
 
-		private CLogger							_log;				///< initialization error log
+		private CLogger							_log = new CLogger();				///< initialization error log
 
 		#endregion
+
+		public CDiagHeaderGeneric()
+		{
+			InitializeComponent();
+		}
 
         #region X-Code
         private System.Windows.Forms.LinkLabel linkLabel;

@@ -291,12 +291,12 @@ namespace DiagControls
 					textBoxCause.Text = s1 + CDiagDisplayControl.LangText(msg.Cause, _sLangId);
 					textBoxCause.SelectionStart = 0;
 					// The heading text is made bold and the rest regular; the second selection
-					// runs from the end of the heading with int.MaxValue length to reach the end
-					// of the text.
+					// runs from the end of the heading to the end of the text (Mono's RichTextBox
+					// throws on a length past the end).
 					textBoxCause.SelectionLength = s1.Length;
 					textBoxCause.SelectionFont = new System.Drawing.Font(textBoxCause.Font, FontStyle.Bold);
 					textBoxCause.SelectionStart = s1.Length;
-					textBoxCause.SelectionLength = int.MaxValue;
+					textBoxCause.SelectionLength = textBoxCause.TextLength - s1.Length;
 					textBoxCause.SelectionFont = new System.Drawing.Font(textBoxCause.Font, FontStyle.Regular);
 				}
 
@@ -309,7 +309,7 @@ namespace DiagControls
 					textBoxRemedy.SelectionLength = s1.Length;
 					textBoxRemedy.SelectionFont = new System.Drawing.Font(textBoxRemedy.Font, FontStyle.Bold);
 					textBoxRemedy.SelectionStart = s1.Length;
-					textBoxRemedy.SelectionLength = int.MaxValue;
+					textBoxRemedy.SelectionLength = textBoxRemedy.TextLength - s1.Length;
 					textBoxRemedy.SelectionFont = new System.Drawing.Font(textBoxRemedy.Font, FontStyle.Regular);
 				}
 			}

@@ -28,6 +28,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 		// -------------------------------------------------------------------
 
 		#region LogBookTypes Enum
+#if LOGBOOK_TYPES_V1 // out of the build: LogbookModule.4.cs declares the byte _LogBookTypes the answers are cast to
 		private enum _LogBookTypes 
 		{
 			/// <summary>
@@ -43,9 +44,11 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 			GeneralStatus = 0x08,
 			AuditTrail = 0x09
 		};
+#endif
 		#endregion
 
 		#region LogBookAttributes Enum
+#if LOGBOOK_STAGE_ATTRIBUTES // out of the build: LogbookModule.3.cs declares the _LogBookAttributes in use
 		/// <summary>
 		/// These values are compared with byte 1 of each device answer, so they must keep the
 		/// device's codes.
@@ -88,6 +91,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 			// SpecificDeleteFlag
 			SpecificDeleteFlag = 0x52
 		}
+#endif
 		#endregion
 
 		#region COM Registration Functions

@@ -36,6 +36,9 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
             DeviceHistory = 10
         }
     }
+}
+namespace WelleTro.Welnevan.SDKModule
+{
     /// <summary>
     /// The context object which is sent to the SDKManager when we want to do a IHART_Command-Call (see <see cref="ISDKCommunication.IHART_Command"/>).
     /// The context of an SDK module that communicates via an IHART_Command-Call must implement this interface.

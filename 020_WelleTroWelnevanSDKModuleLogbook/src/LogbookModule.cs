@@ -18,7 +18,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 	/// </summary>
 	[Guid(_classId),
 	ProgId(_progId)]
-	public partial class LogbookModule : DevExpress.XtraEditors.XtraUserControl, ISDKModule, ISDKObserverCallback, ISDKModuleProvider
+	public partial class LogbookModule : DevExpress.XtraEditors.XtraUserControl, ISDKModule, ISDKObserverCallback, ISDKModuleProvider, ISDKCommClient
 	{   
         #region "Member Variables"
 		/// <summary>
@@ -36,6 +36,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
         const int _cyclicalTriggerTimeMS = -1;
         const byte _logBookAsciiDataLength = 46;
         const byte _logBookAsciiIndexLength = 6;
+#if LOGBOOK_RESOURCE_LABELS // out of the build: the readers use rows 0-8 of the [9,2] table in LogbookModule.3.cs
         /// <summary>
         /// Rows 0 and 2 hold the logbook names and rows 1 and 3 their units. Each of the five
         /// columns is one logbook, matching the five sets of name, progress, read and clear
@@ -47,6 +48,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
          {Resources.unitText_hour, Resources.unitText_hour, "", "", Resources.unitText_hour}, 
          {Resources.labelText_workingHours, Resources.labelText_everRunupHistory, Resources.labelText_systemLogbook, Resources.labelText_signallogbook, Resources.labelText_opTimeSimulation}, 
          {Resources.unitText_hour, Resources.unitText_hour, "", "", Resources.unitText_hour}};
+#endif
 
         private ZenbeFen.JobManager.clsJobManager _JobManager;
         internal Object _controlToInvoke = null;

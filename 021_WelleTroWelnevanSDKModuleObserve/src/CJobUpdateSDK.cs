@@ -1,4 +1,4 @@
-namespace WelleTro.Welnevan.SDKModule.ObserveModule
+namespace WelleTro.Welnevan.SDKModule
 {
     using ZenbeFen.JobManager;
     using System.Runtime.InteropServices;

@@ -20,7 +20,7 @@ namespace WelleTro.Welnevan.SDKModule.ObserveModule
     /// Implementation of the ISDKModule interface. 
     /// This class represents an Observer SDKModule sample implementation.
     /// </summary>
-    public class ObserveModule : DevExpress.XtraEditors.XtraUserControl, ISDKModule, ISDKObserverCallback
+    public class ObserveModule : DevExpress.XtraEditors.XtraUserControl, ISDKModule, ISDKObserverCallback, CWBASEINTERFACESLib.ISDKModuleProvider
     {
         #region Windows Form Designer generated code
 

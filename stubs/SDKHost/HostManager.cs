@@ -39,8 +39,9 @@ namespace SDKHost
 		public string Bus { get { return _Bus; } }
 		public Control Invoker { get; set; }
 
-		/// <summary>When false, message boxes are written to standard error instead of shown.</summary>
+		/// <summary>When false, message boxes are written to standard error instead of shown, and answered with MessageBoxAnswer.</summary>
 		public bool ShowMessageBoxes { get; set; } = true;
+		public enumSDKMessageBoxButton MessageBoxAnswer { get; set; } = enumSDKMessageBoxButton.msbOk;
 
 		public void Post(Action action)
 		{
@@ -226,7 +227,7 @@ namespace SDKHost
 		{
 			Console.Error.WriteLine("SDKHost: message box from " + moduleID + ": " + bstrText);
 			if (!ShowMessageBoxes)
-				return enumSDKMessageBoxButton.msbOk;
+				return MessageBoxAnswer;
 			MessageBoxButtons buttons = enButtons == enumSDKMessageBoxButtonGroup.msbGroupOkCancel ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK;
 			MessageBoxDefaultButton defaultButton = enDefault == enumSDKMessageBoxButton.msbDefaultButton3 ? MessageBoxDefaultButton.Button3 : MessageBoxDefaultButton.Button1;
 			DialogResult result = System.Windows.Forms.MessageBox.Show(bstrText, moduleID, buttons, MessageBoxIcon.None, defaultButton);

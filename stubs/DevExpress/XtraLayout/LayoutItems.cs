@@ -317,18 +317,20 @@ namespace DevExpress.XtraLayout {
 				}
 				height = captionHeight;
 			}
+			// Without caption and border the group is a plain stack: no border, no padding.
 			int border = BorderShown ? 1 : 0;
+			Padding padding = BorderShown ? Padding : new Padding(0, 0, 0, 0);
 			bool itemsShown = shown && expanded;
-			int itemY = y + height + (itemsShown ? Padding.Top : 0);
-			int itemX = x + border + Padding.Left;
-			int itemWidth = width - 2 * border - Padding.Left - Padding.Right;
+			int itemY = y + height + (itemsShown ? padding.Top : 0);
+			int itemX = x + border + padding.Left;
+			int itemWidth = width - 2 * border - padding.Left - padding.Right;
 			foreach(BaseLayoutItem item in items)
 				itemY += item.Arrange(owner, itemX, itemY, itemWidth, itemsShown);
 			if(!shown) {
 				Bounds = Rectangle.Empty;
 				return 0;
 			}
-			height = itemY - y + (itemsShown ? Padding.Bottom : 0) + border;
+			height = itemY - y + (itemsShown ? padding.Bottom : 0) + border;
 			Bounds = new Rectangle(x, y, width, height);
 			return height + Spacing.Top + Spacing.Bottom;
 		}

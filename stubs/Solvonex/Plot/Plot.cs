@@ -2,6 +2,7 @@
 // the first data view (lowest DockOrder next to it), the first X axis below it; each channel's points
 // are drawn as a line against its Y axis (by YAxisName) and the X axis. An X axis with tracking
 // enabled follows the newest point: when a point lies beyond its Max, the axis shifts and keeps its span.
+// A new point redraws the plot at once; changed axis settings (titles, ranges) show at the next redraw, within a second.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -20,6 +21,7 @@ namespace Solvonex.Instrumentation.Plotting
         private PlotChannelCollection m_Channels;
         private Color m_DefaultGridLineColor = Color.Gray;
         private bool m_ContextMenusEnabled = true;
+        private Timer m_RedrawTimer = new Timer();
 
         public Plot()
         {
@@ -28,6 +30,15 @@ namespace Solvonex.Instrumentation.Plotting
             m_YAxes = new PlotItemCollection<PlotYAxis>(this);
             m_Channels = new PlotChannelCollection(this);
             ResizeRedraw = true;
+            m_RedrawTimer.Interval = 1000;
+            m_RedrawTimer.Tick += delegate { Invalidate(); };
+            m_RedrawTimer.Start();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) m_RedrawTimer.Dispose();
+            base.Dispose(disposing);
         }
 
         public PlotItemCollection<PlotDataView> DataViews { get { return m_DataViews; } }

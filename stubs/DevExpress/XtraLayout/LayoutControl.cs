@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraLayout.LayoutControl: a scrollable WinForms control that stacks the
 // items of its root group top to bottom, hosts their controls, paints the group captions and
-// toggles a group when its expand button is clicked.
+// toggles a group when its expand button is clicked (after telling the group of the mouse down).
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

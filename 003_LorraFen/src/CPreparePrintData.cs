@@ -401,7 +401,7 @@ namespace LorraFen
                 // as online.
                 if (_ConnectionState == enumSDKConnectionState.CONNECTION_SERVER_OFFLINE)
                     bOffline = true;
-                objReader.OnConnectionStatusChange(bOffline);
+                objReader.OnConnectionStatusChange(!bOffline);
 
 				// start the reader
 				if (!objReader.Start(_bShowInvalidParameters, _bTraverseInvalidMenus))

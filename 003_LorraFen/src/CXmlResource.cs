@@ -123,7 +123,7 @@ namespace LorraFen
 			objXmlValidator.Schemas.ValidationEventHandler					+= new ValidationEventHandler(xmlValidator_ValidationEventHandler);
 
 			// do not resolve external entities
-			objXmlValidator.XmlResolver										= null;
+			objXmlValidator.XmlResolver										= new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 
 			try
 			{

@@ -9,6 +9,7 @@ using System.Xml;
 using System.Diagnostics;
 using SDKOCPRINTTYPELIBLib;
 using PrintUtility;
+using JalleRex;
 
 namespace SDKOCPrintEngineDC
 {

@@ -104,7 +104,7 @@ namespace JalleRex
             }
 
             // Do not resolve external entities
-            xmlValidator.XmlResolver = null;
+            xmlValidator.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 
             // Set the validation event handler
             xmlValidator.ValidationEventHandler += new ValidationEventHandler(this.xmlValidator_ValidationEventHandler);

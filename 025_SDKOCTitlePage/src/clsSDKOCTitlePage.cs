@@ -473,7 +473,7 @@ namespace SDKOCTitlePage
 				}
         
 				Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
-				int pos = a.Location.LastIndexOf("\\");
+				int pos = a.Location.LastIndexOf(Path.DirectorySeparatorChar);
 				string folder = a.Location;
 				string path = folder.Substring(0,pos);
 				string resourcesFile = path + "\\Templates\\";

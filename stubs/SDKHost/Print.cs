@@ -67,12 +67,31 @@ namespace SDKHost
 				return;
 			}
 			module.Notify(enumNotifyType.SDKOPM_NOTIFY_INIT_REFERENCE, this);
-			string catalog = "";
-			module.GetPrintCatalog(_Window.ModuleID, ref catalog);
-			Console.WriteLine("print catalog: " + catalog);
-			Thread thread = new Thread(delegate () { PrintCatalog(module, catalog); });
+			Thread thread = new Thread(delegate () { PrintCatalog(module, GetPrintCatalog(module)); });
 			thread.IsBackground = true;
 			thread.Start();
+		}
+
+		/// <summary>
+		/// The module's catalog, asked for on the module's thread until it has one (a module may load it
+		/// only once its requests to the host are answered), at most 10 s.
+		/// </summary>
+		private string GetPrintCatalog(ISDKOCModulePrint module)
+		{
+			string catalog = "";
+			for (int i = 0; i < 100 && catalog == ""; i++)
+			{
+				catalog = (string)_Window.Invoke((Func<string>)delegate
+				{
+					string entry = "";
+					module.GetPrintCatalog(_Window.ModuleID, ref entry);
+					return entry;
+				});
+				if (catalog == "")
+					Thread.Sleep(100);
+			}
+			Console.WriteLine("print catalog: " + catalog);
+			return catalog;
 		}
 
 		/// <summary>Prints each entry selected for printing, one document each.</summary>

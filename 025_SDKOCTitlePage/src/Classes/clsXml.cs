@@ -125,7 +125,7 @@ namespace SDKOCTitlePage.Classes
 			// ================================================
 			xmlValidator.ValidationEventHandler += new ValidationEventHandler(this.xmlValidator_ValidationEventHandler);
 			xmlValidator.Schemas.ValidationEventHandler += new ValidationEventHandler(xmlValidator_ValidationEventHandler);
-			xmlValidator.XmlResolver = null;
+			xmlValidator.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 
 			try
 			{		

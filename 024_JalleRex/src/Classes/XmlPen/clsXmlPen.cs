@@ -216,7 +216,7 @@ namespace JalleRex.Classes.XmlPen
 					strBlockType	= clsXml.GetAttribute (block, "type", "");
 
 					// factory blocks
-					mainDrawingBlock = clsBlockBase.GetDrawingBlock(strBlockType);
+					mainDrawingBlock = (clsBlockBase)clsBlockBase.GetDrawingBlock(strBlockType);
 
 					// Init found block
 					if (mainDrawingBlock != null)

@@ -275,7 +275,7 @@ namespace GenericParameterSelect
 				&& CheckMenuItemType(_ObsConfigMenuArray[3]._Kind, SDKSTRUCTURELib.enumMenuItemKind.enumMenuItemKind_Menu, "Config menu", 3)
 				)
 			{
-				SDKSTRUCTURELib.IModuleScope structModule = _Structure.GetModuleByName(_sModuleId);
+				SDKSTRUCTURELib.IStructureModule structModule = _Structure.GetModuleByName(_sModuleId);
 
 				_sMaxNbrItemsId = _ObsConfigMenuArray[0]._Id;
 				_sRootMenuId = _ObsConfigMenuArray[1]._Id;

@@ -553,7 +553,7 @@ namespace GenericParameterSelect
 							page.SetupTree(ComponentManager, SDKManager, SDKLabelModule, _ISDKStructureModule, _sConfigMenuModuleIdValue, _enDDAccess, this);
 
 							//Create registration for label-observer
-							ComponentManager.AddComponent("CompTabMenu" + i, new CWGenericSDKModule.CWLabelModuleObserver(SDKTYPELIBLib.enumSDKAccessType.sdkAccessOffline, _csLabelIdScope, _ObsMainMenuArray[i]._Id, this, _ciHdlTabHeaderLabelBase + i, new CWGenericSDKModule.enumLabelModuleObserverType[1]));
+							ComponentManager.AddComponent("CompTabMenu" + (i - 1), new CWGenericSDKModule.CWLabelModuleObserver(SDKTYPELIBLib.enumSDKAccessType.sdkAccessOffline, _csLabelIdScope, _ObsMainMenuArray[i]._Id, this, _ciHdlTabHeaderLabelBase + i, new CWGenericSDKModule.enumLabelModuleObserverType[1]));
 						}
 						_enControlState = enumControlState.ControlStateButton;
 						buttonStart.Visible			= true;

@@ -119,6 +119,9 @@ namespace GenericErrorLogView
             // This call is required by the Windows.Forms Designer.
             InitializeComponent();
 
+            // Under Mono a child measured before its parent has a handle is never shown
+            CreateControl();
+
             // Instantiate Log Manager
             _ErrorLogManager = new ErrorLogManager(comboBox, _ciMaxLogEntries);
 

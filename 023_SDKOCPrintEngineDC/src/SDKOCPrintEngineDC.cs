@@ -947,8 +947,8 @@ namespace SDKOCPrintEngineDC
 		{
 			enumPrintQueueStatus iStatus = enumPrintQueueStatus.ePQEmpty;
 
-			// if print thread isn't waiting OR there are print jobs
-			if (m_PrintThread.ThreadState != System.Threading.ThreadState.WaitSleepJoin
+			// if print thread runs and isn't waiting OR there are print jobs
+			if ((m_PrintThread.IsAlive && m_PrintThread.ThreadState != System.Threading.ThreadState.WaitSleepJoin)
 				|| m_printQueue.Count > 0)
 			{
 				iStatus = enumPrintQueueStatus.ePQBusy;

@@ -1,6 +1,7 @@
 // Stand-in for the device's menu observers (part of the SDK host stand-in, added for the parameter views
 // 014/017): each menu of Dianav.xml answers the menu attribute (8, the menu's appearance) with its items as
-// object[n,3] of {id, flags (1 read-only, 2 review, 4 hidden), kind (0 variable, 1 menu, 2 status, 3 method)}.
+// object[n,3] of {id, flags (1 read-only, 2 review, 4 hidden), kind (0 variable, 1 menu, 2 status, 3 method)},
+// and with the same items the extended menu items attribute (7, read by the parameter print 003).
 using System.Xml;
 
 namespace SDKHost
@@ -8,6 +9,7 @@ namespace SDKHost
 	public partial class Device
 	{
 		public const int MenuAttribute = 8;
+		public const int MenuItemsExtAttribute = 7;
 
 		/// <summary>Makes each MENU_DEC an observable object whose menu attribute holds its items.</summary>
 		private void AddMenuContents(XmlDocument doc)
@@ -27,6 +29,7 @@ namespace SDKHost
 				if (!_Variables.ContainsKey(id))
 					_Variables[id] = new Variable();
 				_Variables[id].Attributes[MenuAttribute] = content;
+				_Variables[id].Attributes[MenuItemsExtAttribute] = content;
 			}
 		}
 	}

@@ -51,6 +51,8 @@ namespace SDKHost
 				}
 				if (options.Extra.ContainsKey("print"))
 					return Print(options);
+				if (options.Extra.ContainsKey("print-settings"))
+					return PrintSettings(options);
 
 				Application.EnableVisualStyles();
 				HostManager manager = new HostManager(new Device(options.DeviceFolder), options.Language, options.Bus);

@@ -67,8 +67,8 @@ namespace SDKTYPELIBLib
 		SDKA_OBSERVE_ENUM_ITEM_LABEL = 12,
 		StdAtrObsVARTYPE = 13, enumSDKStdAttrObsType = 13, SDKA_OBSERVE_SHORT_VALUE_TYPE = 13,
 		StdAtrObsVALIDITY = 14, SDKObserverValidity = 14, enumSDKStdAttrObsValidity = 14, enObserverVariableValidity = 14,
-		SDK_std_attrobs_validity = 14, SDKSTDOBSERVER_LOCERROR = 14,
-		enIsVisible = 16,
+		SDKSTDOBSERVER_LOCERROR = 14,
+		enIsVisible = 16, SDK_std_attrobs_validity = 16,
 		enState = 17,
 	}
 

@@ -320,6 +320,15 @@ namespace LorraFen.ParameterReader
 						((CReadItem)_Children[i]).SetItemInvalid();
 					}
 				}
+				// Submenus are in neither item list, so the first list starts them here, as valid.
+				foreach(object oKid in _Children)
+				{
+					if(enStart == MENUSTARTSTATE.MENUSTARTSTATE_ITEMS && menuItemsObsArray.Count > 0 && oKid is CReadMenu)
+					{
+						((CReadMenu)oKid).GotMenuValidityUpdate(true);
+						((CReadMenu)oKid).StartObserver();
+					}
+				}
 
 				_bGotMenuItemsExtUpdate		= true;
 				CheckDone();

@@ -406,7 +406,7 @@ namespace GenericParameterSelect
 		// change of expansionstate by gui control
 		private void treeView_AfterExpand(object sender, TreeViewEventArgs e)
 		{
-			if ((e.Action == TreeViewAction.Expand)
+			if ((e.Action == TreeViewAction.Expand || e.Action == TreeViewAction.Unknown)
 				&& (e.Node != null) && (e.Node.Tag != null))
 			{ MngTreeItem mti = (MngTreeItem)e.Node.Tag;
 				if (mti != null)
@@ -416,7 +416,7 @@ namespace GenericParameterSelect
 		// change of expansionstate by gui control
 		private void treeView_AfterCollapse(object sender, TreeViewEventArgs e)
 		{
-			if ((e.Action == TreeViewAction.Collapse)
+			if ((e.Action == TreeViewAction.Collapse || e.Action == TreeViewAction.Unknown)
 				&& (e.Node != null) && (e.Node.Tag != null))
 			{ MngTreeItem mti = (MngTreeItem)e.Node.Tag;
 				if (mti != null)

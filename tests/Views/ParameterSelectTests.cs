@@ -39,11 +39,19 @@ namespace Tests.Views
 				tab.buttonAdd.PerformClick();
 				ViewHost.Pump(() => tab.listView.Items.Count == 2 && tab.listView.Items[1].Text == "Device tag", "added");
 
+				// the third level opens when Setup is expanded: Setup > Display > Status is added
+				tab.treeView.Nodes[0].Expand();
+				TreeNode display = tab.treeView.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Display");
+				ViewHost.Pump(() => display.Nodes.Count == 2 && display.Nodes[0].Text == "Pressure" && display.Nodes[1].Text == "Status", "Setup > Display");
+				tab.treeView.SelectedNode = display.Nodes[1];
+				tab.buttonAdd.PerformClick();
+				ViewHost.Pump(() => tab.listView.Items.Count == 3, "Status added");
+
 				((Button)view.Controls["groupBoxFrame"].Controls["buttonOK"]).PerformClick();
 				Assert.Equal(0, host.Device.Get("PARSEL_STATUS", 1));
 				Assert.Equal("modEHStandardmodule_online|menuSetup|DAMPING|2|offline", host.Device.Get("PARSEL_VIEW_IF_1", 1));
 				Assert.Equal("modEHStandardmodule_online|menuSetup|TAG|0|offline", host.Device.Get("PARSEL_VIEW_IF_2", 1));
-				Assert.Equal("", host.Device.Get("PARSEL_VIEW_IF_3", 1));
+				Assert.Equal("modEHStandardmodule_online|menuDisplay|PV_STATUS|1|offline", host.Device.Get("PARSEL_VIEW_IF_3", 1));
 			}
 		}
 	}

@@ -185,9 +185,9 @@ namespace SDKStructureModule
 
 					xmlValidator.Schemas.Add(xsd);
 					xmlValidator.ValidationType = ValidationType.Schema;
-					// With no resolver, nothing outside the two opened files is fetched while
-					// validating.
-					xmlValidator.XmlResolver = null;
+					// With a resolver that has no permission, nothing outside the two opened files is
+					// fetched while validating.
+					xmlValidator.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 					docXml = new XmlDocument();
 
 					// Read XML

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Xml;
 using SDKSTRUCTURELib;
 using SDKStructureModule;
 using Xunit;
@@ -42,6 +45,20 @@ namespace Tests.Core
 			object met = "Met1", three = 3;
 			Assert.Equal(enumMenuItemKind.structMethod, a.GetMenu("Main").MenuItems.get_Item(ref met).Kind);
 			Assert.Equal("Sub", a.GetMenu("Main").MenuItems.get_Item(ref three).Name);
+		}
+
+		[Fact]
+		public void DianavBreakingTheSchemaIsRefused()
+		{
+			string bad = Path.Combine(Path.GetTempPath(), "Dianav_noVarRef.xml");
+			File.WriteAllText(bad, File.ReadAllText(Path.Combine(FakeHost.Data, "Dianav.xml")).Replace("VAR_REF=\"Var1\"", ""));
+			MethodInfo read = typeof(SDKStructure).GetMethod("ReadAndValidateXML", BindingFlags.NonPublic | BindingFlags.Instance);
+			object[] args = { bad, Path.Combine(FakeHost.Data, "Dianav_schema.xsd"), null };
+			Assert.False((bool)read.Invoke(new SDKStructure(), args));
+			args[0] = Path.Combine(FakeHost.Data, "Dianav.xml");
+			Assert.True((bool)read.Invoke(new SDKStructure(), args));
+			Assert.NotNull(((XmlDocument)args[2]).DocumentElement);
+			File.Delete(bad);
 		}
 	}
 }

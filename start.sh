@@ -1,6 +1,6 @@
 #!/bin/sh
 # Starts a module in the SDK host stand-in (stubs/SDKHost) on the sample device:
-#   ./start.sh <Namespace.Class> [init string] [--device <folder>] [--bus HART|PROFIBUS] [--lang en|de] [--module-id <id>]
+#   ./start.sh <Namespace.Class> [init string] [--device <folder>] [--bus HART|PROFIBUS] [--lang en|de] [--module-id <id>] [--offline]
 #   ./start.sh --register <assembly>
 # Build first (dotnet build). Without a display the host runs under xvfb-run.
 # Lines "set VAR VALUE" on standard input change the device while the module runs.

@@ -63,7 +63,7 @@ namespace SDKHost
 			{
 				ISDKModule client = _Client as ISDKModule;
 				if (client != null)
-					client.OnConnectionStatusChange(_Manager.Bus, enumSDKConnectionState.SDK_CONNECTED);
+					client.OnConnectionStatusChange(_Manager.Bus, _Manager.ConnectionState);
 			});
 		}
 

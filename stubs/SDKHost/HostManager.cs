@@ -37,6 +37,8 @@ namespace SDKHost
 
 		public Device Device { get { return _Device; } }
 		public string Bus { get { return _Bus; } }
+		/// <summary>The connection state the modules hear (SDK_CONNECTED, or SDK_DISCONNECTED with --offline).</summary>
+		public enumSDKConnectionState ConnectionState { get; set; } = enumSDKConnectionState.SDK_CONNECTED;
 		public Control Invoker { get; set; }
 
 		/// <summary>When false, message boxes are written to standard error instead of shown, and answered with MessageBoxAnswer.</summary>
@@ -105,7 +107,7 @@ namespace SDKHost
 		private T StartHelperModule<T>(T module, string name) where T : ISDKModule
 		{
 			module.OnLanguageIDChange(_Language);
-			module.OnConnectionStatusChange(_Bus, enumSDKConnectionState.SDK_CONNECTED);
+			module.OnConnectionStatusChange(_Bus, ConnectionState);
 			module.Initialize(name, 0, "", this);
 			return module;
 		}

@@ -73,7 +73,7 @@ namespace SDKHost
 			CreateControl();
 
 			Module.OnLanguageIDChange(_Manager.LanguageIdentifier);
-			Module.OnConnectionStatusChange(_Manager.Bus, enumSDKConnectionState.SDK_CONNECTED);
+			Module.OnConnectionStatusChange(_Manager.Bus, _Manager.ConnectionState);
 			Module.Initialize(_ModuleID, _FunctionID, _InitString, _Manager);
 
 			ISTDGUIModuleLayout layout = ModuleObject as ISTDGUIModuleLayout;

@@ -1,7 +1,7 @@
 // Stand-in for the SDK host program (the SDK manager that starts modules over COM): the start of every module.
 //
 //   SDKHost <Namespace.Class> [init string] [--device <folder>] [--bus HART|PROFIBUS] [--lang en|de]
-//           [--module-id <id>] [--function-id <n>]
+//           [--module-id <id>] [--function-id <n>] [--offline]
 //   SDKHost --register <assembly>     plays regasm: writes HKCR\CLSID\{guid} and calls [ComRegisterFunction]
 //   SDKHost --unregister <assembly>   calls [ComUnregisterFunction] and removes what is left of the keys
 //
@@ -13,6 +13,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using SDKTYPELIBLib;
 
 namespace SDKHost
 {
@@ -25,6 +26,8 @@ namespace SDKHost
 		public string Language = "en";
 		public string ModuleID;
 		public int FunctionID = 1;
+		/// <summary>--offline: the host reports the device as not connected.</summary>
+		public enumSDKConnectionState ConnectionState = enumSDKConnectionState.SDK_CONNECTED;
 		/// <summary>Other "--name value" options, for host extensions.</summary>
 		public Dictionary<string, string> Extra = new Dictionary<string, string>();
 	}
@@ -45,7 +48,7 @@ namespace SDKHost
 				HostOptions options = Parse(args);
 				if (options == null)
 				{
-					Console.Error.WriteLine("usage: SDKHost <Namespace.Class> [init string] [--device <folder>] [--bus HART|PROFIBUS] [--lang en|de] [--module-id <id>] [--function-id <n>]");
+					Console.Error.WriteLine("usage: SDKHost <Namespace.Class> [init string] [--device <folder>] [--bus HART|PROFIBUS] [--lang en|de] [--module-id <id>] [--function-id <n>] [--offline]");
 					Console.Error.WriteLine("       SDKHost --register|--unregister <assembly>");
 					return 2;
 				}
@@ -55,7 +58,7 @@ namespace SDKHost
 					return PrintSettings(options);
 
 				Application.EnableVisualStyles();
-				HostManager manager = new HostManager(new Device(options.DeviceFolder), options.Language, options.Bus);
+				HostManager manager = new HostManager(new Device(options.DeviceFolder), options.Language, options.Bus) { ConnectionState = options.ConnectionState };
 				ModuleWindow window = new ModuleWindow(manager, CreateModule(options.ClassName), options.ModuleID, options.FunctionID, options.InitString);
 				OnWindowCreated(window, options);
 				StartConsole(manager.Device);
@@ -76,7 +79,9 @@ namespace SDKHost
 			List<string> positional = new List<string>();
 			for (int i = 0; i < args.Length; i++)
 			{
-				if (args[i].StartsWith("--") && i + 1 < args.Length)
+				if (args[i] == "--offline")
+					options.ConnectionState = enumSDKConnectionState.SDK_DISCONNECTED;
+				else if (args[i].StartsWith("--") && i + 1 < args.Length)
 				{
 					string value = args[++i];
 					switch (args[i - 1])

@@ -355,10 +355,13 @@ namespace Tests.Print
 	[Collection("Host")]
 	public class ParameterPrintTests
 	{
-		[Fact]
-		public void PrintReadsMenusAndParametersOfFunctionIds()
+		[Theory]
+		[InlineData(enumSDKConnectionState.SDK_CONNECTED, "OnlineParameters", "Online parameters", "Setup / Display")]
+		[InlineData(enumSDKConnectionState.SDK_DISCONNECTED, "OfflineParameters", "Offline parameters", "Setup (offline)")]
+		public void PrintReadsMenusAndParametersOfFunctionIds(enumSDKConnectionState state, string entry, string description, string menu)
 		{
 			SDKHost.HostManager manager = HostTestSupport.NewManager();
+			manager.ConnectionState = state;
 			CParameterPrint module = new CParameterPrint();
 			SDKHost.ModuleWindow window = HostTestSupport.Show(manager, module, "ParameterPrint", "FunctionID=4;2|StructureModuleID=StructureModule");
 			try
@@ -368,8 +371,8 @@ namespace Tests.Print
 				Assert.True(HostTestSupport.Pump(() => { module.GetPrintCatalog("ParameterPrint", ref catalog); return catalog != ""; }));
 				XmlDocument document = new XmlDocument();
 				document.LoadXml(catalog);
-				XmlElement online = (XmlElement)document.SelectSingleNode("//PrintCatalogEntry[@name='OnlineParameters']");
-				Assert.Equal("Online parameters", online.GetAttribute("description"));
+				XmlElement online = (XmlElement)document.SelectSingleNode("//PrintCatalogEntry[@name='" + entry + "']");
+				Assert.Equal(description, online.GetAttribute("description"));
 				Assert.Equal("true", online.GetAttribute("selectedForPrinting"));
 				Assert.Equal("true", online.GetAttribute("enabled"));
 
@@ -384,6 +387,7 @@ namespace Tests.Print
 				data.ReadXml(new StringReader(result[2]));
 				Assert.Equal(new[] { "RootMenu", "Menu", "Parameter", "HeaderParameter", "HeaderLabels" }, data.Tables.Cast<DataTable>().Select(t => t.TableName));
 				Assert.Contains(data.Tables["Parameter"].Rows.Cast<DataRow>(), r => (string)r["Text"] == "Device tag" && (string)r["Value"] == "PT-101");
+				Assert.Contains(">" + menu + "<", result[2]);
 				List<Bitmap> pages = PrintSupport.Render(false, result[0], result[1], result[2], result[3]);
 				Assert.True(PrintSupport.Ink(pages[0], new Rectangle(50, 50, pages[0].Width - 100, 300)) > 1000);
 			}

@@ -79,6 +79,7 @@ namespace Tests.Logbook
 		{
 			Start(bus);
 			LogBookControl[] rows = Read(2, 3);
+			Assert.Equal("3 / 5", Get<Control>("labelControlNumReadLogbook2").Text);
 			Assert.Equal(new byte[] { 5, 4, 3 }, rows.Select(row => row.LogBookIndex).ToArray());
 			Assert.Equal("2025-02-11 16:20:05", rows[0].LabelDate.Trim());
 			Assert.Equal("000005Loop current saturated", rows[0].LabelMessage.Trim());

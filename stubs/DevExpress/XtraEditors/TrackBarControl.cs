@@ -9,6 +9,11 @@ namespace DevExpress.XtraEditors {
 		readonly RepositoryItemTrackBar properties;
 		public TrackBarControl() {
 			properties = new RepositoryItemTrackBar(this);
+			// Mono's TrackBar raises ValueChanged without calling OnValueChanged.
+			ValueChanged += delegate(object sender, EventArgs e) {
+				if(EditValueChanged != null)
+					EditValueChanged(this, e);
+			};
 		}
 		public RepositoryItemTrackBar Properties { get { return properties; } }
 		public new int Value {
@@ -16,11 +21,6 @@ namespace DevExpress.XtraEditors {
 			set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
 		}
 		public event EventHandler EditValueChanged;
-		protected override void OnValueChanged(EventArgs e) {
-			base.OnValueChanged(e);
-			if(EditValueChanged != null)
-				EditValueChanged(this, e);
-		}
 	}
 }
 

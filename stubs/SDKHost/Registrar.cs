@@ -5,6 +5,8 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
 using Microsoft.Win32;
 
 namespace SDKHost
@@ -20,7 +22,7 @@ namespace SDKHost
 				if (!IsComClass(type))
 					continue;
 				count++;
-				string clsid = @"CLSID\" + type.GUID.ToString("B").ToUpperInvariant();
+				string clsid = @"CLSID\" + ClassId(type);
 				string progId = Marshal.GenerateProgIdForType(type);
 				if (register)
 				{
@@ -44,6 +46,26 @@ namespace SDKHost
 			return result;
 		}
 
+		/// <summary>
+		/// The class id: [Guid] of the class, else, as regasm does, one derived from its full name (a
+		/// name-based id; Mono leaves Type.GUID empty for such a class).
+		/// </summary>
+		private static string ClassId(Type type)
+		{
+			Guid id = type.GUID;
+			if (id == Guid.Empty)
+			{
+				byte[] hash;
+				using (MD5 md5 = MD5.Create())
+					hash = md5.ComputeHash(Encoding.UTF8.GetBytes(type.FullName));
+				// version 3 (name-based) and variant bits, as in RFC 4122
+				hash[7] = (byte)((hash[7] & 0x0F) | 0x30);
+				hash[8] = (byte)((hash[8] & 0x3F) | 0x80);
+				id = new Guid(hash);
+			}
+			return id.ToString("B").ToUpperInvariant();
+		}
+
 		/// <summary>The classes regasm registers: public, COM-visible, creatable by a public default constructor.</summary>
 		private static bool IsComClass(Type type)
 		{
@@ -61,7 +83,7 @@ namespace SDKHost
 
 		private static void WriteClassKeys(Type type, string clsid, string progId)
 		{
-			string clsidValue = type.GUID.ToString("B").ToUpperInvariant();
+			string clsidValue = ClassId(type);
 			using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(clsid))
 			{
 				key.SetValue("", type.FullName);

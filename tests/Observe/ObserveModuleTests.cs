@@ -10,8 +10,17 @@ using Xunit;
 
 namespace Tests.Observe
 {
-    public class ObserveModuleTests
+    public class ObserveModuleTests : IDisposable
     {
+        // The modules a test started; disposed after it, so that no curve's update timer still runs
+        // when the runner unloads the tests (Mono can hang aborting a timer thread that is busy).
+        readonly List<ObserveModule> _Started = new List<ObserveModule>();
+
+        public void Dispose()
+        {
+            foreach (ObserveModule module in _Started) module.Dispose();
+        }
+
         // The device: observers by variable name and attribute; Set calls the attached callbacks with their cookie.
         class Observer : ISDKObserver
         {
@@ -48,9 +57,10 @@ namespace Tests.Observe
             }
         }
 
-        static ObserveModule Start(Device device)
+        ObserveModule Start(Device device)
         {
             ObserveModule module = new ObserveModule();
+            _Started.Add(module);
             module.CreateControl();
             module.OnLanguageIDChange("en");
             module.OnConnectionStatusChange("PROFIBUS", enumSDKConnectionState.SDK_CONNECTED);

@@ -22,11 +22,12 @@ namespace SDKHost
 				if (!IsComClass(type))
 					continue;
 				count++;
-				string clsid = @"CLSID\" + ClassId(type);
+				string classId = ClassId(type);
+				string clsid = @"CLSID\" + classId;
 				string progId = Marshal.GenerateProgIdForType(type);
 				if (register)
 				{
-					WriteClassKeys(type, clsid, progId);
+					WriteClassKeys(type, clsid, classId, progId);
 					if (!CallUserFunction(type, typeof(ComRegisterFunctionAttribute), output))
 						result = 1;
 					Print(Registry.ClassesRoot, clsid, output);
@@ -81,9 +82,8 @@ namespace SDKHost
 			return visible == null || visible.Value;
 		}
 
-		private static void WriteClassKeys(Type type, string clsid, string progId)
+		private static void WriteClassKeys(Type type, string clsid, string clsidValue, string progId)
 		{
-			string clsidValue = ClassId(type);
 			using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(clsid))
 			{
 				key.SetValue("", type.FullName);

@@ -19,6 +19,8 @@
 //   vartype = 3           integer (13)      validity = 1    integer (14)
 //   bitenum = ...         text (15)       visible = 1      integer (16)      state = 0       integer (17)
 //   valuestate = 0        integer (18)
+//   KEY.BUS = ...         KEY's attribute on bus BUS alone (HART or PROFIBUS), in place of KEY on that bus;
+//                         for instance enumlabel.HART = 0:Good
 //
 // An attribute not given has no value, and its observers hear nothing until it is set.
 // Menus: the MENU_DEC ids of Dianav.xml in the same folder are the device's menus (WriteValue's menu).
@@ -61,10 +63,10 @@ namespace SDKHost
 
 		public string Folder { get; private set; }
 
-		public Device(string folder)
+		public Device(string folder, string bus)
 		{
 			Folder = Path.GetFullPath(folder).TrimEnd('/');
-			Load(File.ReadAllLines(Path.Combine(Folder, ValuesFileName)));
+			Load(File.ReadAllLines(Path.Combine(Folder, ValuesFileName)), bus.ToLowerInvariant());
 
 			string dianav = Path.Combine(Folder, "Dianav.xml");
 			if (File.Exists(dianav))
@@ -77,9 +79,10 @@ namespace SDKHost
 			}
 		}
 
-		private void Load(string[] lines)
+		private void Load(string[] lines, string bus)
 		{
 			Variable variable = null;
+			List<Tuple<Variable, int, string>> onBus = new List<Tuple<Variable, int, string>>();
 			foreach (string raw in lines)
 			{
 				string line = raw.Trim();
@@ -96,11 +99,21 @@ namespace SDKHost
 					throw new FormatException(ValuesFileName + ": not a [NAME] or key = value line: " + line);
 				string key = line.Substring(0, equal).Trim().ToLowerInvariant();
 				string text = line.Substring(equal + 1).Trim();
+				int dot = key.IndexOf('.');
+				if (dot > 0)
+				{
+					int attribute = AttributeOf(key.Substring(0, dot));
+					if (key.Substring(dot + 1) == bus)
+						onBus.Add(Tuple.Create(variable, attribute, text));
+					continue;
+				}
 				if (key == "type")
 					variable.Type = text.ToLowerInvariant();
 				else
 					variable.Attributes[AttributeOf(key)] = text;
 			}
+			foreach (Tuple<Variable, int, string> given in onBus)
+				given.Item1.Attributes[given.Item2] = given.Item3;
 			// Values are converted once all types are known.
 			foreach (Variable v in _Variables.Values)
 				foreach (int attribute in new List<int>(v.Attributes.Keys))

@@ -135,6 +135,21 @@ namespace Tests.Observe
         }
 
         [Fact]
+        public void InTheHostOnHart_SampleDeviceStatusShowsItsLabel()
+        {
+            SDKHost.HostManager manager = Tests.Host.HostTestSupport.NewManager();
+            ObserveModule module = new ObserveModule();
+            _Started.Add(module);
+            SDKHost.ModuleWindow window = Tests.Host.HostTestSupport.Show(manager, module, "Observe");
+            Func<string> status = () => All(module).OfType<BarGraphControl>().Select(b => b.StatusText).FirstOrDefault();
+            Assert.True(Tests.Host.HostTestSupport.Pump(() => status() == "Good"));
+
+            manager.Device.Command("set PRESSURE_STATUS 2");
+            Assert.True(Tests.Host.HostTestSupport.Pump(() => status() == "Bad"));
+            window.Close();
+        }
+
+        [Fact]
         public void TabSwitch_StartsThatTabsObservers_DisconnectStopsThem()
         {
             Device device = new Device();

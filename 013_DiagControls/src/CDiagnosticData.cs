@@ -891,9 +891,9 @@ namespace DiagControls
       if (b)
       {
         XmlValidatingReader docReader = new XmlValidatingReader(fs, XmlNodeType.Element, null);
-        // A null resolver stops external entities and references from being resolved while
-        // reading.
-        docReader.XmlResolver = null;
+        // A resolver that has no permission stops external entities and references from being
+        // resolved while reading.
+        docReader.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
         try
         {
           XmlSchema schema = XmlSchema.Read(fsSchema, null);

@@ -181,9 +181,9 @@ namespace ZenbeFen.SDKModule.LabelModule
 			if (isSucceeded)
 			{
 				XmlValidatingReader xvrData = new XmlValidatingReader(fsData, XmlNodeType.Document, null);
-				// Null resolver keeps the reader from fetching external DTDs or entities while
-				// loading.
-				xvrData.XmlResolver = null;
+				// A resolver that has no permission keeps the reader from fetching external DTDs or
+				// entities while loading.
+				xvrData.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 
 				try
 				{

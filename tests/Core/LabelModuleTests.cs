@@ -78,5 +78,16 @@ namespace Tests.Core
 			Assert.Equal(0, lm.StartHelpTopicObservation(mod, S, "P1", "en", "GLOBAL", 5, out h));
 			Assert.Equal(new[] { "5:" }, _Cb.Got);
 		}
+
+		[Fact]
+		public void DianavLocBreakingTheSchemaIsRefused()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "core_unknownElement");
+			Directory.CreateDirectory(dir);
+			File.Copy(Path.Combine(FakeHost.Data, "DianavLoc_schema.xsd"), Path.Combine(dir, "DianavLoc_schema.xsd"), true);
+			File.WriteAllText(Path.Combine(dir, "DianavLoc.xml"), File.ReadAllText(Path.Combine(FakeHost.Data, "DianavLoc.xml")).Replace("<ID NAME=\"P2\">", "<ID NAME=\"P2\"><UNKNOWN/>"));
+			Assert.Null(new DianavLocExposer(dir, null).GetParameterData("en", "GLOBAL", "P1"));
+			Assert.NotNull(new DianavLocExposer(FakeHost.Data, null).GetParameterData("en", "GLOBAL", "P1"));
+		}
 	}
 }

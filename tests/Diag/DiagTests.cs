@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraLayout;
 using DiagControls;
@@ -169,6 +171,20 @@ namespace Tests.Diag
 		static LayoutControlGroup Group(LayoutControlGroup parent, string text)
 		{
 			return parent.Items.OfType<LayoutControlGroup>().Single(g => g.Text == text);
+		}
+
+		[Fact]
+		public void DiagnosticXmlBreakingTheSchemaIsRefused()
+		{
+			string good = Path.Combine(HostTestSupport.SampleDevice, "diagnostic.xml");
+			string bad = Path.Combine(Path.GetTempPath(), "diagnostic_unknownElement.xml");
+			File.WriteAllText(bad, File.ReadAllText(good).Replace("<CONTROL>", "<CONTROL><UNKNOWN/>"));
+			MethodInfo read = typeof(CDiagnosticData).GetMethod("ReadAndValidateXML", BindingFlags.NonPublic | BindingFlags.Instance);
+			object[] args = { bad, Path.Combine(HostTestSupport.SampleDevice, "diagnostic_schema.xsd"), null, new CLogger() };
+			Assert.False((bool)read.Invoke(new CDiagnosticData(), args));
+			args[0] = good;
+			Assert.True((bool)read.Invoke(new CDiagnosticData(), args));
+			File.Delete(bad);
 		}
 
 		[Fact]

@@ -112,6 +112,7 @@ namespace SDKHost
 				else
 					variable.Attributes[AttributeOf(key)] = text;
 			}
+			// A key for this bus wins over its plain key, whichever line comes first.
 			foreach (Tuple<Variable, int, string> given in onBus)
 				given.Item1.Attributes[given.Item2] = given.Item3;
 			// Values are converted once all types are known.

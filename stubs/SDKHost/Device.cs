@@ -62,10 +62,13 @@ namespace SDKHost
 		public event ChangedHandler Changed;
 
 		public string Folder { get; private set; }
+		/// <summary>The bus the device is reached over (HART or PROFIBUS).</summary>
+		public string Bus { get; private set; }
 
 		public Device(string folder, string bus)
 		{
 			Folder = Path.GetFullPath(folder).TrimEnd('/');
+			Bus = bus;
 			Load(File.ReadAllLines(Path.Combine(Folder, ValuesFileName)), bus.ToLowerInvariant());
 
 			string dianav = Path.Combine(Folder, "Dianav.xml");

@@ -16,7 +16,6 @@ namespace SDKHost
 	{
 		private readonly Device _Device;
 		private readonly string _Language;
-		private readonly string _Bus;
 		private readonly Dictionary<int, HostAttachment> _Attachments = new Dictionary<int, HostAttachment>();
 		private readonly HashSet<string> _OpenMenus = new HashSet<string>();
 		private int _LastHandle = 0;
@@ -27,16 +26,15 @@ namespace SDKHost
 		/// <summary>Raised (on the UI thread) when a module asks the host to destroy a module.</summary>
 		public event Action<string> ModuleDestroyRequested;
 
-		public HostManager(Device device, string language, string bus)
+		public HostManager(Device device, string language)
 		{
 			_Device = device;
 			_Language = language;
-			_Bus = bus;
 			_Device.Changed += Device_Changed;
 		}
 
 		public Device Device { get { return _Device; } }
-		public string Bus { get { return _Bus; } }
+		public string Bus { get { return _Device.Bus; } }
 		/// <summary>The connection state the modules hear (SDK_CONNECTED, or SDK_DISCONNECTED with --offline).</summary>
 		public enumSDKConnectionState ConnectionState { get; set; } = enumSDKConnectionState.SDK_CONNECTED;
 		public Control Invoker { get; set; }
@@ -107,7 +105,7 @@ namespace SDKHost
 		private T StartHelperModule<T>(T module, string name) where T : ISDKModule
 		{
 			module.OnLanguageIDChange(_Language);
-			module.OnConnectionStatusChange(_Bus, ConnectionState);
+			module.OnConnectionStatusChange(Bus, ConnectionState);
 			module.Initialize(name, 0, "", this);
 			return module;
 		}

@@ -21,6 +21,9 @@
 //   valuestate = 0        integer (18)
 //   KEY.BUS = ...         KEY's attribute on bus BUS alone (HART or PROFIBUS), in place of KEY on that bus;
 //                         for instance enumlabel.HART = 0:Good
+//   KEY.LANG = ...        KEY's attribute in language LANG alone (the host's --lang, for instance de), in place of KEY
+//   KEY.BUS.LANG = ...    both; on HART in German, enumlabel.HART.de = 0:Gut wins over enumlabel.HART and enumlabel
+//                         (the key with more qualifiers wins; of two alike, the later line)
 //
 // An attribute not given has no value, and its observers hear nothing until it is set.
 // Menus: the MENU_DEC ids of Dianav.xml in the same folder are the device's menus (WriteValue's menu).
@@ -28,6 +31,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml;
 
 namespace SDKHost
@@ -64,12 +68,15 @@ namespace SDKHost
 		public string Folder { get; private set; }
 		/// <summary>The bus the device is reached over (HART or PROFIBUS).</summary>
 		public string Bus { get; private set; }
+		/// <summary>The language the host runs in (its LanguageIdentifier).</summary>
+		public string Language { get; private set; }
 
-		public Device(string folder, string bus)
+		public Device(string folder, string bus, string language)
 		{
 			Folder = Path.GetFullPath(folder).TrimEnd('/');
 			Bus = bus;
-			Load(File.ReadAllLines(Path.Combine(Folder, ValuesFileName)), bus.ToLowerInvariant());
+			Language = language;
+			Load(File.ReadAllLines(Path.Combine(Folder, ValuesFileName)), bus.ToLowerInvariant(), language.ToLowerInvariant());
 
 			string dianav = Path.Combine(Folder, "Dianav.xml");
 			if (File.Exists(dianav))
@@ -82,10 +89,10 @@ namespace SDKHost
 			}
 		}
 
-		private void Load(string[] lines, string bus)
+		private void Load(string[] lines, string bus, string language)
 		{
 			Variable variable = null;
-			List<Tuple<Variable, int, string>> onBus = new List<Tuple<Variable, int, string>>();
+			List<Tuple<int, Variable, int, string>> qualified = new List<Tuple<int, Variable, int, string>>();
 			foreach (string raw in lines)
 			{
 				string line = raw.Trim();
@@ -102,12 +109,12 @@ namespace SDKHost
 					throw new FormatException(ValuesFileName + ": not a [NAME] or key = value line: " + line);
 				string key = line.Substring(0, equal).Trim().ToLowerInvariant();
 				string text = line.Substring(equal + 1).Trim();
-				int dot = key.IndexOf('.');
-				if (dot > 0)
+				string[] parts = key.Split('.');
+				if (parts.Length > 1)
 				{
-					int attribute = AttributeOf(key.Substring(0, dot));
-					if (key.Substring(dot + 1) == bus)
-						onBus.Add(Tuple.Create(variable, attribute, text));
+					int attribute = AttributeOf(parts[0]);
+					if (parts.Skip(1).All(part => part == bus || part == language))
+						qualified.Add(Tuple.Create(parts.Length, variable, attribute, text));
 					continue;
 				}
 				if (key == "type")
@@ -115,9 +122,9 @@ namespace SDKHost
 				else
 					variable.Attributes[AttributeOf(key)] = text;
 			}
-			// A key for this bus wins over its plain key, whichever line comes first.
-			foreach (Tuple<Variable, int, string> given in onBus)
-				given.Item1.Attributes[given.Item2] = given.Item3;
+			// A key for this bus or language wins over its plain key, whichever line comes first.
+			foreach (Tuple<int, Variable, int, string> given in qualified.OrderBy(given => given.Item1))
+				given.Item2.Attributes[given.Item3] = given.Item4;
 			// Values are converted once all types are known.
 			foreach (Variable v in _Variables.Values)
 				foreach (int attribute in new List<int>(v.Attributes.Keys))

@@ -15,7 +15,6 @@ namespace SDKHost
 	public partial class HostManager : ISDKManager, ISDKUserInteraction, ISDKDDInformation, ISDKDDProcessing
 	{
 		private readonly Device _Device;
-		private readonly string _Language;
 		private readonly Dictionary<int, HostAttachment> _Attachments = new Dictionary<int, HostAttachment>();
 		private readonly HashSet<string> _OpenMenus = new HashSet<string>();
 		private int _LastHandle = 0;
@@ -26,10 +25,9 @@ namespace SDKHost
 		/// <summary>Raised (on the UI thread) when a module asks the host to destroy a module.</summary>
 		public event Action<string> ModuleDestroyRequested;
 
-		public HostManager(Device device, string language)
+		public HostManager(Device device)
 		{
 			_Device = device;
-			_Language = language;
 			_Device.Changed += Device_Changed;
 		}
 
@@ -54,7 +52,7 @@ namespace SDKHost
 
 		#region ISDKDDInformation
 		public string DataPath { get { return _Device.Folder; } }
-		public string LanguageIdentifier { get { return _Language; } }
+		public string LanguageIdentifier { get { return _Device.Language; } }
 		#endregion
 
 		#region ISDKManager
@@ -104,7 +102,7 @@ namespace SDKHost
 
 		private T StartHelperModule<T>(T module, string name) where T : ISDKModule
 		{
-			module.OnLanguageIDChange(_Language);
+			module.OnLanguageIDChange(_Device.Language);
 			module.OnConnectionStatusChange(Bus, ConnectionState);
 			module.Initialize(name, 0, "", this);
 			return module;

@@ -25,7 +25,7 @@ namespace SDKHost
 		{
 			Application.EnableVisualStyles();
 			Printer.Install();
-			HostManager manager = new HostManager(new Device(options.DeviceFolder, options.Bus), options.Language) { ConnectionState = options.ConnectionState };
+			HostManager manager = new HostManager(new Device(options.DeviceFolder, options.Bus, options.Language)) { ConnectionState = options.ConnectionState };
 			Type own = typeof(Program).Assembly.GetType(options.ClassName);
 			object module = own != null ? Activator.CreateInstance(own) : CreateModule(options.ClassName);
 			ModuleWindow window = new ModuleWindow(manager, module, options.ModuleID, options.FunctionID, options.InitString);

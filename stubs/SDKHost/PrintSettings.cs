@@ -17,7 +17,7 @@ namespace SDKHost
 		public static int PrintSettings(HostOptions options)
 		{
 			Application.EnableVisualStyles();
-			HostManager manager = new HostManager(new Device(options.DeviceFolder, options.Bus), options.Language) { ConnectionState = options.ConnectionState };
+			HostManager manager = new HostManager(new Device(options.DeviceFolder, options.Bus, options.Language)) { ConnectionState = options.ConnectionState };
 			ModuleWindow window = new ModuleWindow(manager, CreateModule(options.ClassName), options.ModuleID, options.FunctionID, options.InitString);
 			window.Started += delegate { window.BeginInvoke((Action)delegate { ShowPrintSettings(window, options.Extra["print-settings"], options.Language); }); };
 			Application.Run(window);

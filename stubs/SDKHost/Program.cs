@@ -58,7 +58,7 @@ namespace SDKHost
 					return PrintSettings(options);
 
 				Application.EnableVisualStyles();
-				HostManager manager = new HostManager(new Device(options.DeviceFolder, options.Bus), options.Language) { ConnectionState = options.ConnectionState };
+				HostManager manager = new HostManager(new Device(options.DeviceFolder, options.Bus, options.Language)) { ConnectionState = options.ConnectionState };
 				ModuleWindow window = new ModuleWindow(manager, CreateModule(options.ClassName), options.ModuleID, options.FunctionID, options.InitString);
 				OnWindowCreated(window, options);
 				StartConsole(manager.Device);

@@ -48,7 +48,7 @@ namespace Tests.Diag
 
 		static void Run(Control module, string bus, System.Action<SDKHost.ModuleWindow> test, string init = Init)
 		{
-			SDKHost.HostManager manager = new SDKHost.HostManager(new SDKHost.Device(HostTestSupport.SampleDevice, bus), "en") { ShowMessageBoxes = false };
+			SDKHost.HostManager manager = new SDKHost.HostManager(new SDKHost.Device(HostTestSupport.SampleDevice, bus, "en")) { ShowMessageBoxes = false };
 			SDKHost.ModuleWindow window = HostTestSupport.Show(manager, module, "Diagnosis", init);
 			try { test(window); }
 			finally { window.Close(); window.Dispose(); }

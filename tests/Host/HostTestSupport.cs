@@ -19,7 +19,7 @@ namespace Tests.Host
 
 		public static SDKHost.HostManager NewManager(string language = "en")
 		{
-			return new SDKHost.HostManager(new SDKHost.Device(SampleDevice, "HART"), language) { ShowMessageBoxes = false };
+			return new SDKHost.HostManager(new SDKHost.Device(SampleDevice, "HART", language)) { ShowMessageBoxes = false };
 		}
 
 		public static bool Pump(Func<bool> done, int timeoutMs = 10000)

@@ -22,7 +22,7 @@ namespace Tests.Logbook
 
 		private LogbookModule Start(string bus, string language = "en")
 		{
-			_Manager = new SDKHost.HostManager(new SDKHost.Device(HostTestSupport.SampleDevice, bus), language) { ShowMessageBoxes = false };
+			_Manager = new SDKHost.HostManager(new SDKHost.Device(HostTestSupport.SampleDevice, bus, language)) { ShowMessageBoxes = false };
 			_Module = new LogbookModule();
 			_Window = HostTestSupport.Show(_Manager, _Module, "Logbook");
 			Assert.True(HostTestSupport.Pump(() => Get<Control>("labelNumEntriesLogbook5").Text == "0 / 10"));

@@ -14,7 +14,7 @@ namespace Tests.Views
 
 		public ViewHost(object module, string initString, HostManager manager = null)
 		{
-			Manager = manager ?? new HostManager(new Device(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleDevice"), "HART"), "en") { ShowMessageBoxes = false };
+			Manager = manager ?? new HostManager(new Device(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleDevice"), "HART", "en")) { ShowMessageBoxes = false };
 			Window = new ModuleWindow(Manager, module, module.GetType().Name, 1, initString);
 			Window.Show();
 		}

@@ -135,15 +135,15 @@ namespace CWGenericSDKModule
                     lfPitchAndFamily = (byte) (DEFAULT_PITCH | FF_DONTCARE);
                     }
 
+				Array.Clear(lfFaceName, 0, lfFaceName.Length);
 				UTF8Encoding enc = new UTF8Encoding();
 				byte[] b = enc.GetBytes(font.Name);
-				for (int i = 0; i < b.Length; i++)
+				for (int i = 0; i < b.Length && i < LF_FACESIZE - 1; i++)
 				{
 					lfFaceName[i] = b[i];
 				}
 			}
 
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=LF_FACESIZE)]public byte[] lfFaceName;
 			// this is what really needed
 			public int		lfHeight;
 			public int		lfWidth;
@@ -158,6 +158,7 @@ namespace CWGenericSDKModule
 			public byte	lfClipPrecision;
 			public byte	lfQuality;
 			public byte	lfPitchAndFamily;
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=LF_FACESIZE)]public byte[] lfFaceName;
 		}
 
 		// From WinGDI.h

@@ -217,25 +217,25 @@ int32_t GetSystemMetrics(int32_t nIndex)
 }
 
 /*
- * SystemParametersInfo(SPI_GETNONCLIENTMETRICS): the callers' NONCLIENTMETRICS holds LOGFONTs whose
- * face name comes FIRST (32 bytes), then the ints and bytes of a LOGFONT.
+ * SystemParametersInfo(SPI_GETNONCLIENTMETRICS): the callers' NONCLIENTMETRICS holds ANSI LOGFONTs:
+ * the ints and bytes of a LOGFONT, then the face name (32 bytes).
  */
 #define SPI_GETNONCLIENTMETRICS 0x0029
 typedef struct {
-	char lfFaceName[32];
 	int32_t lfHeight, lfWidth, lfEscapement, lfOrientation, lfWeight;
 	uint8_t lfItalic, lfUnderline, lfStrikeOut, lfCharSet, lfOutPrecision, lfClipPrecision, lfQuality, lfPitchAndFamily;
-} LOGFONT_FACEFIRST;
+	char lfFaceName[32];
+} LOGFONTA;
 typedef struct {
 	int32_t cbSize, iBorderWidth, iScrollWidth, iScrollHeight, iCaptionWidth, iCaptionHeight;
-	LOGFONT_FACEFIRST lfCaptionFont;
+	LOGFONTA lfCaptionFont;
 	int32_t iSmCaptionWidth, iSmCaptionHeight;
-	LOGFONT_FACEFIRST lfSmCaptionFont;
+	LOGFONTA lfSmCaptionFont;
 	int32_t iMenuWidth, iMenuHeight;
-	LOGFONT_FACEFIRST lfMenuFont, lfStatusFont, lfMessageFont;
-} NONCLIENTMETRICS_FACEFIRST;
+	LOGFONTA lfMenuFont, lfStatusFont, lfMessageFont;
+} NONCLIENTMETRICSA;
 
-static void PlainFont(LOGFONT_FACEFIRST *font, int32_t weight)
+static void PlainFont(LOGFONTA *font, int32_t weight)
 {
 	memset(font, 0, sizeof(*font));
 	strcpy(font->lfFaceName, "DejaVu Sans");
@@ -245,7 +245,7 @@ static void PlainFont(LOGFONT_FACEFIRST *font, int32_t weight)
 
 int32_t SystemParametersInfo(int32_t uiAction, int32_t uiParam, void *pvParam, int32_t fWinIni)
 {
-	NONCLIENTMETRICS_FACEFIRST *ncm = pvParam;
+	NONCLIENTMETRICSA *ncm = pvParam;
 	if (uiAction != SPI_GETNONCLIENTMETRICS || !ncm || uiParam < (int32_t)sizeof(*ncm))
 		return 0;
 	ncm->iBorderWidth = GetSystemMetrics(5);

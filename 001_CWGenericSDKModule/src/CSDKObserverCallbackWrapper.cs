@@ -95,7 +95,7 @@ namespace CWGenericSDKModule
 				{
 					System.Windows.Forms.Control cntlInvoke = (System.Windows.Forms.Control)_ControlToInvoke;
 
-					if( 0 != cntlInvoke.Handle.ToInt32() && cntlInvoke.InvokeRequired )
+					if( cntlInvoke.IsHandleCreated && cntlInvoke.InvokeRequired )
 					{
 						bSyncExecute = false;
 						cntlInvoke.BeginInvoke( new delUpdate( _MainSDKObserverCallback.Update ), new object[2] { hObserver, objNewValue } );
@@ -122,7 +122,9 @@ namespace CWGenericSDKModule
 				bRetVal = true;
 				CJobUpdateSDK JobUpdateSDK = (CJobUpdateSDK)job;
 
-				_MainSDKObserverCallback.Update( JobUpdateSDK.hHandle, JobUpdateSDK.NewValue );
+				ISDKObserverCallback MainCallback = _MainSDKObserverCallback;
+				if( MainCallback != null )
+					MainCallback.Update( JobUpdateSDK.hHandle, JobUpdateSDK.NewValue );
 			}
 
 			return bRetVal;

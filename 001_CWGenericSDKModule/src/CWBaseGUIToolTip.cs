@@ -47,6 +47,7 @@ namespace CWGenericSDKModule
 			{
 				RegistryKey k = Registry.LocalMachine.OpenSubKey(_cRegistryKeyForShowVariableName);
 				object o = k.GetValue(_cRegistryItemForShowVariableName);
+				k.Close();
 				if (o != null && Convert.ToInt32(o) != 0)
 				{
 					result	=	true;
@@ -105,14 +106,26 @@ namespace CWGenericSDKModule
 						API.GetClientRect(ctrlParent.Handle, ref tw.rect);
 		
 						IntPtr	ptr	=	System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(tw));
-						System.Runtime.InteropServices.Marshal.StructureToPtr(tw, ptr, true);
+						bool	bMarshalled	=	false;
+						try
+						{
+						System.Runtime.InteropServices.Marshal.StructureToPtr(tw, ptr, false);
+						bMarshalled		=	true;
 		
 						API.SendMessage(Handle, API.TTM_ADDTOOLW, 0, ptr);
 						tw = (API.TOOLINFO)System.Runtime.InteropServices.Marshal.PtrToStructure(ptr, typeof(API.TOOLINFO));
 	
 						API.SendMessage( Handle, API.TTM_SETMAXTIPWIDTH, 0, new IntPtr(_ciMaxTTTLength));
 						API.SendMessage( Handle, API.TTM_TRACKACTIVATE, 1, ptr);
-						System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
+						}
+						finally
+						{
+							if (bMarshalled)
+							{
+								System.Runtime.InteropServices.Marshal.DestroyStructure(ptr, typeof(API.TOOLINFO));
+							}
+							System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
+						}
 						bResult			=	true;
 					}
 				}

@@ -500,10 +500,22 @@ namespace CWGenericSDKModule
 				if (pMenuID != null && pVarID != null && SDKProcessing != null)
 				{
 					SDKProcessing.StartMenu(pMenuID, null);
-					SDKProcessing.EnterMenuObject(pMenuID, pVarID, null);
-					SDKProcessing.ExecuteMenuObject(pMenuID, pVarID, oValue, null);
-					SDKProcessing.ExitMenuObject(pMenuID, pVarID, null);
-					SDKProcessing.ExitMenu(pMenuID, null);
+					try
+					{
+						SDKProcessing.EnterMenuObject(pMenuID, pVarID, null);
+						try
+						{
+							SDKProcessing.ExecuteMenuObject(pMenuID, pVarID, oValue, null);
+						}
+						finally
+						{
+							SDKProcessing.ExitMenuObject(pMenuID, pVarID, null);
+						}
+					}
+					finally
+					{
+						SDKProcessing.ExitMenu(pMenuID, null);
+					}
 
 					retVal = true;
 				}
@@ -595,7 +607,7 @@ namespace CWGenericSDKModule
 						}
                         
                         strParameter = strParameter.ToUpper();
-                        enumItems.Add(strParameter, strValue);
+                        enumItems[strParameter] = strValue;
                         if (arItems != null)
                         {
                             arItems.Add(strParameter);

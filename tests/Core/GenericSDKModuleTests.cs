@@ -41,6 +41,14 @@ namespace Tests.Core
 		}
 
 		[Fact]
+		public void InitString_RepeatedKey_KeepsTheParametersAfterIt()
+		{
+			var c = new CWBaseSDKControl();
+			c.Initialize("m", 1, "Key=a|key=b|Next=c", new FakeHost());
+			Assert.Equal("c", c.GetInitParameter("Next"));
+		}
+
+		[Fact]
 		public void Initialize_WithLabelModule_GoesReady_WriteValueRunsMenu_LockObserversWork()
 		{
 			var host = new FakeHost();

@@ -391,7 +391,7 @@ namespace CWGenericSDKModule
                 {
                     if(_ControlToInvoke is Control)
                     {
-                        if( ((Control)_ControlToInvoke).Handle.ToInt32() != 0)
+                        if( ((Control)_ControlToInvoke).IsHandleCreated )
                         {
                             // --- If both are on different threads
                             if(((Control)_ControlToInvoke).InvokeRequired)
@@ -411,8 +411,9 @@ namespace CWGenericSDKModule
                     _MainLabelModuleCB.Update(hHandle, strCurrentLabel);
                 }
             }
-            catch(Exception)
+            catch(Exception exception)
             {
+                Trace.WriteLine(exception.Message);
             }
         }
         //
@@ -427,7 +428,7 @@ namespace CWGenericSDKModule
                 {
                     if(_ControlToInvoke is Control)
                     {
-                        if( ((Control)_ControlToInvoke).Handle.ToInt32() != 0)
+                        if( ((Control)_ControlToInvoke).IsHandleCreated )
                         {
                             // --- If both are on different threads
                             if(((Control)_ControlToInvoke).InvokeRequired)
@@ -459,7 +460,11 @@ namespace CWGenericSDKModule
             {
                 ret = true;
                 CWGenericSDKModule.Jobs.CJobUpdateLabelModule realJob = (CWGenericSDKModule.Jobs.CJobUpdateLabelModule)job;
-                _MainLabelModuleCB.Update(realJob.hHandle, realJob.CurrentLabel);
+                ISDKLabelModuleCB MainLabelModuleCB = _MainLabelModuleCB;
+                if(MainLabelModuleCB != null)
+                {
+                    MainLabelModuleCB.Update(realJob.hHandle, realJob.CurrentLabel);
+                }
             }
             return ret;
         }

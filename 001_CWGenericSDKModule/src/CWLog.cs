@@ -9,6 +9,7 @@ namespace CWGenericSDKModule
 	{
 		static private string	_strFileName			=	null;
 		static private bool		_bLogDebugInfoAllowed	=	true;
+		static private readonly object	_logLock	=	new object();
 
 		public CWLog()
 		{
@@ -65,12 +66,16 @@ namespace CWGenericSDKModule
 					Assembly	assembly	=	Assembly.GetExecutingAssembly();
 					LogName					=	assembly.GetName().Name;
 				}
-				StreamWriter		stream	=	File.AppendText( LogName );
 				StackFrame			frame	=	new StackFrame(1);
+				if (frame.GetMethod() != null && frame.GetMethod().DeclaringType == typeof(CWLog))
+				{
+					frame	=	new StackFrame(2);
+				}
 				MethodBase			method	=	frame.GetMethod();
 				string				strOut	=	String.Format("\r\n{0} {1}: {2}->{3}: {4}", System.DateTime.Now.ToLongTimeString(), System.DateTime.Now.ToShortDateString(), method.ReflectedType.FullName, method.Name, strLogMessage);
-				lock (stream)
+				lock (_logLock)
 				{
+					StreamWriter		stream	=	File.AppendText( LogName );
 					stream.Write(strOut);
 					stream.Flush();
 					stream.Close();

@@ -47,7 +47,10 @@ namespace CWGenericSDKModule
 			if (_ctrlLinkLabel != null)
 			{
 				SizeF	sizeLabel;
-				sizeLabel				=	CreateGraphics().MeasureString(_ctrlLinkLabel.Text, _ctrlLinkLabel.Font);
+				using (Graphics g = CreateGraphics())
+				{
+					sizeLabel			=	g.MeasureString(_ctrlLinkLabel.Text, _ctrlLinkLabel.Font);
+				}
 				// 1: middle offset between link label and value fields; API.GetSystemMetrics(45) times 2 accomodates
 				RequestedFstCtrlWidth	=	(int)sizeLabel.Width + 1 + API.GetSystemMetrics(45) * 2;
 				// for some reasons the link label appears to be cut off at the bottom, so need to force

@@ -56,8 +56,9 @@ namespace CWGenericSDKModule
 			{
 				_MainLabelModuleCB.Update (hHandle, strCurrentLabel);
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				System.Diagnostics.Trace.WriteLine (e.Message);
 			}
 		}
 

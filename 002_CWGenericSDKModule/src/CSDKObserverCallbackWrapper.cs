@@ -57,8 +57,9 @@ namespace CWGenericSDKModule
 			{
 				_MainSDKObserverCallback.Update (hObserver, objNewValue);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError(ex.ToString());
 			}
 		}
 	}

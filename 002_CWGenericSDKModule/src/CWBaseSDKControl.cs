@@ -495,10 +495,22 @@ namespace CWGenericSDKModule
 				if ((ObjAssetMainMenu != null) && (ObjAssetProductInformation != null) && (SDKProcessing != null))
 				{
 					SDKProcessing.StartMenu(ObjAssetMainMenu, null);
-					SDKProcessing.EnterMenuObject(ObjAssetMainMenu, ObjAssetProductInformation, null);
-					SDKProcessing.ExecuteMenuObject(ObjAssetMainMenu, ObjAssetProductInformation, oValue, null);
-					SDKProcessing.ExitMenuObject(ObjAssetMainMenu, ObjAssetProductInformation, null);
-					SDKProcessing.ExitMenu(ObjAssetMainMenu, null);
+					try
+					{
+						SDKProcessing.EnterMenuObject(ObjAssetMainMenu, ObjAssetProductInformation, null);
+						try
+						{
+							SDKProcessing.ExecuteMenuObject(ObjAssetMainMenu, ObjAssetProductInformation, oValue, null);
+						}
+						finally
+						{
+							SDKProcessing.ExitMenuObject(ObjAssetMainMenu, ObjAssetProductInformation, null);
+						}
+					}
+					finally
+					{
+						SDKProcessing.ExitMenu(ObjAssetMainMenu, null);
+					}
 					bResult = true;
 				}
 			}
@@ -604,7 +616,7 @@ namespace CWGenericSDKModule
 						}
 
 						strName = strName.ToUpper();
-						enumItems.Add(strName, strValue);
+						enumItems[strName] = strValue;
 						if (arItems != null)
 						{
 							arItems.Add(strName);

@@ -13,6 +13,7 @@ namespace CWGenericSDKModule
 		#region MemberVariables
 		static private string _strFileName = null;
 		static private bool _bLogDebugInfoAllowed = true;
+		static private readonly object _logLock = new object();
 		#endregion
 
 		#region MemberVariables
@@ -98,15 +99,20 @@ namespace CWGenericSDKModule
 					// set file name as short name of current assembly
 					LogName = thisAssembly.GetName().Name;
 				}
-				StreamWriter file = System.IO.File.AppendText(LogName);
-				StackFrame stackFrame = new StackFrame(1);
+				int frameIndex = 1;
+				StackFrame stackFrame = new StackFrame(frameIndex);
+				while (stackFrame.GetMethod() != null && stackFrame.GetMethod().DeclaringType == typeof(CWLog))
+				{
+					stackFrame = new StackFrame(++frameIndex);
+				}
 				System.Reflection.MethodBase method = stackFrame.GetMethod();
 				const string LOGFORMAT = "\r\n{0} {1}: {2}->{3}: {4}";
 				string strLine;
 				strLine = String.Format (LOGFORMAT, DateTime.Now.ToLongTimeString(), DateTime.Now.ToShortDateString(), 
 					method.ReflectedType.FullName, method.Name, strLogMessage);				
-				lock (file)
+				lock (_logLock)
 				{
+					StreamWriter file = System.IO.File.AppendText(LogName);
 					file.Write(strLine);
 					file.Flush(); // stream buffer content as soon as possible
 					file.Close();

@@ -261,6 +261,11 @@ namespace CWGenericSDKModule
 				_htAttrObservers.Clear ();
 				_htAttrObservers = null;
 			}
+			if (SDKLabelModule != null && _LabelObservationHandle != -1)
+			{
+				SDKLabelModule.StopObservation (_LabelObservationHandle);
+				_LabelObservationHandle = -1;
+			}
 			_ObjectObserver = null;
 
 			_SDKObserverCallbackWrapper = null;

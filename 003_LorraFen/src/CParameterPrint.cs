@@ -269,6 +269,7 @@ namespace LorraFen
 				// When validation fails, portrait is returned after the error is reported, so
 				// printing can continue with the default layout.
 				this.displayErrorMessage(LocHelper.GetString("Error.ValidatePrintCatalogEntry") + resultVersion.ValidationResult);
+				resultVersion.Dispose();
 			}
 			return bPortrait;
 		}
@@ -406,6 +407,7 @@ namespace LorraFen
 			{
 				RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(c_strRegistryPathRefreshDataSet);
 				object oValue = key.GetValue(c_strRefreshDataSet);
+				key.Close();
 	
 				if(oValue != null)
 				{

@@ -269,9 +269,9 @@ namespace LorraFen
 					// ReadNext. It ends the run with cleared results.
 					if (newState == enumPreparePrintDataStates.ReadNext)
 					{
-						// This leaves the state Finished, not Idle. StartParameterReading fails
-						// until setState(Idle) is called.
-						InternalState					= enumPreparePrintDataStates.Finished;
+						// The state goes back to Idle before the finished event is raised, so a
+						// new run can be started.
+						InternalState					= enumPreparePrintDataStates.Idle;
 						processCanceled();
 						bSuccess = true;
 					}

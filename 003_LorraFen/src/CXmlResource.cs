@@ -84,6 +84,8 @@ namespace LorraFen
 			{
 				//load XML schema from assembly
 				objStreamXmlSchema											= asmExecuting.GetManifestResourceStream(XmlSchemaPath);
+				if (objStreamXmlSchema == null)
+					throw new FileNotFoundException("Schema resource not found", XmlSchemaPath);
 			}
 			catch (Exception ex)
 			{
@@ -105,6 +107,7 @@ namespace LorraFen
 				}
 				catch (Exception ex)
 				{
+					objStreamXmlSchema.Close();
 					this.m_sParseResult										= ex.Message;
 					m_bHasErrors											= true;
 					return false;
@@ -143,7 +146,6 @@ namespace LorraFen
 				// m_bHasErrors, which turns bSuccess back to false below.
 				m_XmlDocument.Load(objXmlValidator);
 
-				m_bHasErrors												= false;
 				bSuccess													= true;
 
 			}
@@ -166,6 +168,8 @@ namespace LorraFen
 			if (objStreamXml != null)
 				// close the stream
 				objStreamXml.Close();
+			objXmlValidator.Close();
+			objStreamXmlSchema.Close();
 
 			if (m_bHasErrors == true)
 				bSuccess													= false;
@@ -255,6 +259,7 @@ namespace LorraFen
 				if (stream != null)
 				{
 					XmlTextReader objReader									= new XmlTextReader(stream);
+					objReader.MoveToContent();
 					strReturn												= objReader.ReadOuterXml();
 					stream.Close();
 					stream													= null;

@@ -130,7 +130,8 @@ namespace LorraFen.ParameterReader
 		{
 			CheckDisposedStateThrowException();
 
-			Add(new CPRQueueItem(CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQSDKMODULE, iSDKHandle, CBref, sModuleId));
+			int iNewHandle = 0;
+			Add(new CPRQueueItem(CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQSDKMODULE, iSDKHandle, CBref, sModuleId), ref iNewHandle);
 		}
 
 		//============================================================================
@@ -773,6 +774,7 @@ namespace LorraFen.ParameterReader
 		{
 			//provide observer stop
 			StopObserver();
+			_CBhash = new Hashtable();
 
 			if(_WorkInfo != null && _WorkInfo.SDKLabelModule != null)
 			{

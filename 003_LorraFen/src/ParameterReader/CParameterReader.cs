@@ -259,7 +259,8 @@ namespace LorraFen.ParameterReader
                 StopObserver();
                 break;
             case CLASSSTATE.CLASSSTATE_WAIT_STRUCTURE_MODULE:
-                bRet = SetState(CLASSSTATE.CLASSSTATE_CONSTRUCTED);
+                _enState = CLASSSTATE.CLASSSTATE_CONSTRUCTED;
+                bRet = true;
                 StopObserver();
                 bAsynchFinished = false;
                 // The finish is reported after the post value is written, not at the end of Stop.
@@ -633,6 +634,7 @@ namespace LorraFen.ParameterReader
                 break;
             case CLASSSTATE.CLASSSTATE_ABORT:
                 if(CLASSSTATE.CLASSSTATE_BUILD_STRUCTURE == _enState
+                    || CLASSSTATE.CLASSSTATE_REFRESH_DATASET == _enState
                     || CLASSSTATE.CLASSSTATE_RUN_OBSERVER == _enState)
                 {
                     bRet = true;
@@ -871,7 +873,7 @@ namespace LorraFen.ParameterReader
 
                             // A literal takes its label from the header label at the same
                             // position.
-                            CurReadParameter = new CReadParameter(_csHeaderElementLabels[iElementCount], strItemCurrent);
+                            CurReadParameter = new CReadParameter(iElementCount < _csHeaderElementLabels.Length ? _csHeaderElementLabels[iElementCount] : strItemCurrent, strItemCurrent);
                             ++iLiteralCount;
                         }
                         else

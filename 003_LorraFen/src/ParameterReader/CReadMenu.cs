@@ -315,18 +315,21 @@ namespace LorraFen.ParameterReader
 				{
 					// An empty item list means no child is available, so all of them are finished
 					// as invalid.
-					for(int i=0; i< _Children.Count; ++i)
+					for(int i=0; _Children != null && i< _Children.Count; ++i)
 					{
 						((CReadItem)_Children[i]).SetItemInvalid();
 					}
 				}
 				// Submenus are in neither item list, so the first list starts them here, as valid.
-				foreach(object oKid in _Children)
+				if(_Children != null)
 				{
-					if(enStart == MENUSTARTSTATE.MENUSTARTSTATE_ITEMS && menuItemsObsArray.Count > 0 && oKid is CReadMenu)
+					foreach(object oKid in _Children)
 					{
-						((CReadMenu)oKid).GotMenuValidityUpdate(true);
-						((CReadMenu)oKid).StartObserver();
+						if(enStart == MENUSTARTSTATE.MENUSTARTSTATE_ITEMS && menuItemsObsArray.Count > 0 && oKid is CReadMenu)
+						{
+							((CReadMenu)oKid).GotMenuValidityUpdate(true);
+							((CReadMenu)oKid).StartObserver();
+						}
 					}
 				}
 
@@ -348,9 +351,9 @@ namespace LorraFen.ParameterReader
 		{
 			CheckDisposedStateThrowException();
 			// A working menu is done once it has its label, its validity, and either its item list
-			// or an invalid result; a non-working menu checks every time. Children are waited on
+			// or an invalid result; a non-working menu checks each time until done. Children are waited on
 			// only when the menu is valid or non-working.
-			if(!Done && _bGotLabel && (GotValidityUpdate && (_bGotMenuItemsExtUpdate || !Validity)) || !WorkingItem)
+			if(!Done && ((_bGotLabel && GotValidityUpdate && (_bGotMenuItemsExtUpdate || !Validity)) || !WorkingItem))
 			{
 				bool bDone	= true;
 				if(_Children != null)

@@ -920,7 +920,8 @@ namespace LorraFen.ParameterReader
 						}
             
             // place 0x to the beginning again        
-						result = "0x" + result;
+						if (!result.StartsWith("0x"))
+							result = "0x" + result;
 						// Blanks are put back in front of the prefixed text to keep the padded
 						// width.
 						while( 1 < aposBlanc-- )

@@ -163,7 +163,7 @@ namespace LorraFen.ParameterReader
 
             // Non-unique item identification is represented
             // by "__X" prefix.
-            if( id.StartsWith( "__" ) )
+            if( id.StartsWith( "__" ) && id.Length > 2 )
             {
                 // Remove prefix "__" to ensure ID of non-unique item.
                 id = id.Substring( 2, 1 );

@@ -109,9 +109,9 @@ namespace DiagControls
 										// The shift is done in 64 bits and then cut to uint, so
 										// position 31 gives 0x80000000.
 										_oSubId = (uint) (0x01L << (int) uiSubId) ;
-									// Bit position 0 gives mask 0x01 but is still refused, so a
-									// BIT message must use positions 1 to 31.
-									if (uiSubId == 0)
+									// A mask of zero is refused; positions 0 to 31 all give a
+									// nonzero mask.
+									if ((uint) _oSubId == 0)
 									{
 										bRet = false ;
 										log.Add(elem, "Message error: SUBID result 0. SUBID : VARID", _oSubId, _sVarId) ;

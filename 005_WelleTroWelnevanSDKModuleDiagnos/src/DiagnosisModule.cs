@@ -814,9 +814,9 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
 
 		private void RequestObservers()
 		{
-			try
+			foreach (DictionaryEntry de in diagnosisParameters)
 			{
-				foreach (DictionaryEntry de in diagnosisParameters)
+				try
 				{
 					diagnosisParameter myParameter = (diagnosisParameter)de.Value;
 					if (myParameter.AttributeObserver == null)
@@ -837,9 +837,9 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
 						}
 					}
 				}
-			}
-			catch
-			{
+				catch
+				{
+				}
 			}
 		} // RequestObservers()
 
@@ -1591,9 +1591,10 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                     string remedyItem = "";
 					
 					// grab the configItem for the status link
-                    int conversion = Convert.ToInt32(diagnosisItem.Substring(0,3));
+                    int conversion;
 
-                    if (htErrorCodeRemedyItems.Contains((ulong)conversion))
+                    if (diagnosisItem.Length >= 3 && int.TryParse(diagnosisItem.Substring(0,3), out conversion)
+                        && htErrorCodeRemedyItems != null && htErrorCodeRemedyItems.Contains((ulong)conversion))
                     {
                         remedyItem = (string)htErrorCodeRemedyItems[(ulong)conversion];
                     }
@@ -1764,7 +1765,7 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                     // parse first menu (labels to config menu)
                     string[] menus = ParseDianavMenuForMenus(dianavNamespaceManager, dianavXMLDoc, "DIAGNOSIS_CONFIGURATION");
 
-                    foreach (string menu in menus)
+                    foreach (string menu in (menus != null ? menus : new string[0]))
                     {
                         // present variable name (MENU_REF)
                         string parameterLabel = ParseDianavLabel(dianavLocNamespaceManager, dianavLocXMLDoc, langID, menu);
@@ -1772,6 +1773,10 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                         // variable name (VAR_REF)
                         string[] variables = ParseDianavMenuForVariables(dianavNamespaceManager, dianavXMLDoc, menu);
                         
+                        if (variables == null || variables.Length < 2)
+                        {
+                            continue;
+                        }
                         EventParameter eventParameter = new EventParameter(menu, parameterLabel, variables[0], variables[1]);
 
                         if (!alEventParameter.Contains(eventParameter))
@@ -1783,7 +1788,7 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                     // parse second menu (labels to expert menu)
                     string[] menusExpert = ParseDianavMenuForMenus(dianavNamespaceManager, dianavXMLDoc, "DIAGNOSIS_CONFIGURATION_EXPERT");
 
-                    foreach (string menu in menusExpert)
+                    foreach (string menu in (menusExpert != null ? menusExpert : new string[0]))
                     {
                         // present variable name (MENU_REF)
                         string parameterLabel = ParseDianavLabel(dianavLocNamespaceManager, dianavLocXMLDoc, langID, menu);
@@ -1791,6 +1796,10 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                         // variable name (VAR_REF)
                         string[] variables = ParseDianavMenuForVariables(dianavNamespaceManager, dianavXMLDoc, menu);
                         
+                        if (variables == null || variables.Length < 2)
+                        {
+                            continue;
+                        }
                         EventParameter eventParameterExpert = new EventParameter(menu, parameterLabel, variables[0], variables[1]);
                         
                         if (!alEventParameterExpert.Contains(eventParameterExpert))
@@ -1821,7 +1830,7 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                     // parse normal menu for config items
                     string[] variables = ParseDianavMenuForVariables(dianavNamespaceManager, dianavXMLDoc, "DIAGNOSIS_CONFIGURATION");
                     
-                    foreach (string variable in variables)
+                    foreach (string variable in (variables != null ? variables : new string[0]))
                     {
                         string parameterLabel = ParseDianavLabel(dianavLocNamespaceManager, dianavLocXMLDoc, langID, variable);
                         
@@ -1837,7 +1846,7 @@ namespace WelleTro.Welnevan.SDKModule.DiagnosisModule
                     // parse expert menu for config items
                     string[] variablesExpert = ParseDianavMenuForVariables(dianavNamespaceManager, dianavXMLDoc, "DIAGNOSIS_CONFIGURATION_EXPERT");
                     
-                    foreach (string variable in variablesExpert)
+                    foreach (string variable in (variablesExpert != null ? variablesExpert : new string[0]))
                     {
                         string parameterLabel = ParseDianavLabel(dianavLocNamespaceManager, dianavLocXMLDoc, langID, variable);
                         

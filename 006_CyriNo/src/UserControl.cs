@@ -237,11 +237,11 @@ namespace CyriNo
         private ISDKManager m_SDKManager;
         private string m_bstrInitialization;
         /// <summary>
-        /// Both fields are static, so every instance shares the values set by the most recent
+        /// Both fields belong to this instance and hold the values set by its most recent
         /// Initialize or language change.
         /// </summary>
-        private static string m_fileName;
-        private static string m_DataPath;
+        private string m_fileName;
+        private string m_DataPath;
         static readonly string m_DefaultFileName = @"DC_enu.PDF";
 
         #endregion

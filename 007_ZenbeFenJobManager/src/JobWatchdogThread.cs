@@ -36,6 +36,7 @@ namespace ZenbeFen.JobManager
 				// Synchronisationevents initialisieren (gesetzt/ungesetzt)
 				_eventStartThread = new ManualResetEvent(false);
 				_eventRunThread = new ManualResetEvent(false);
+				_bExitThread = false;
 
 				// Thread erstellen, benennen und starten
 				_thread = new Thread(new ThreadStart(WatchdogThread));
@@ -66,7 +67,9 @@ namespace ZenbeFen.JobManager
 					}
 					//Thread freigeben
 					_thread=null;
+					_eventStartThread.Close();
 					_eventStartThread=null;
+					_eventRunThread.Close();
 					_eventRunThread=null;
 				}
 			}

@@ -487,12 +487,20 @@ namespace ZenbeFen.JobManager
 		/// </summary>
 		public void Awake()
 		{
-			m_uInvokeManager.SignalAwakeTrigger(this, 0);
+			clsInvokeManager uInvokeManager = m_uInvokeManager;
+			if (uInvokeManager != null)
+			{
+				uInvokeManager.SignalAwakeTrigger(this, 0);
+			}
 		}
 
 		public void Awake(int iAwakeCondition)
 		{
-			m_uInvokeManager.SignalAwakeTrigger(this, iAwakeCondition);
+			clsInvokeManager uInvokeManager = m_uInvokeManager;
+			if (uInvokeManager != null)
+			{
+				uInvokeManager.SignalAwakeTrigger(this, iAwakeCondition);
+			}
 		}
 
 		protected virtual string GetAdditionalFinishedDebugTrace()

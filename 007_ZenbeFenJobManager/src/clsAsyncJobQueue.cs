@@ -269,6 +269,7 @@ namespace ZenbeFen.JobManager
 					{
 						// The inserted job goes ahead of uJob whatever its priority. The result is
 						// false when uJob is not in m_List, which includes suspended jobs.
+						uInsertJob.OnAsyncJobStatusChange+=m_OnJobStatusChange;	//register
 						m_List.Insert(iIndex, uInsertJob);
 						bSuccess=true;
 						onQueueChanged();
@@ -389,6 +390,7 @@ namespace ZenbeFen.JobManager
 					base.StopExecution();	//Aufräumarbeiten
 
 					tempList=new ArrayList(m_List);	//Liste kopieren, da danach Collection leer ist
+					tempList.AddRange(m_htSuspended.Values);
 				}
 
 				if(tempList.Count>0)
@@ -396,12 +398,14 @@ namespace ZenbeFen.JobManager
 					foreach(clsAsyncJob uJob in tempList)
 					{
 						uJob.ChangeStatus(clsAsyncJob.enumStatus.Canceled);
+						uJob.OnAsyncJobStatusChange-=m_OnJobStatusChange;	//deregister
 					}
 				}
 
 				lock(this)
 				{
 					m_List.Clear();
+					m_htSuspended.Clear();
 				}
 			}//execution stoppen
 		}

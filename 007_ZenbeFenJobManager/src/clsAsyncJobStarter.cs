@@ -237,10 +237,16 @@ namespace ZenbeFen.JobManager
 					string EventLogName = "ZenbeFen DTM Job Manager";
 					string EventLogText = "WndProc: " + e.Message + " " + e.StackTrace;
 
-					if (!System.Diagnostics.EventLog.SourceExists(EventLogName))
+					try
 					{
-						// Registers "ZenbeFen DTM Job Manager" as a source in the Application log.
-						System.Diagnostics.EventLog.CreateEventSource(EventLogName, EventLogSource);
+						if (!System.Diagnostics.EventLog.SourceExists(EventLogName))
+						{
+							// Registers "ZenbeFen DTM Job Manager" as a source in the Application log.
+							System.Diagnostics.EventLog.CreateEventSource(EventLogName, EventLogSource);
+						}
+					}
+					catch
+					{
 					}
 
 					try
@@ -293,6 +299,10 @@ namespace ZenbeFen.JobManager
 				// Reset happens before processing, so a signal that arrives during sendNextTrigger
 				// causes one more pass.
 				m_ChangeEvent.Reset();
+				if (m_bExecutionStopped)
+				{
+					break;
+				}
 
 				// check JobList for next job to be executed
 				sendNextTrigger();
@@ -411,6 +421,7 @@ namespace ZenbeFen.JobManager
 				{
 					bRetOk = false;
 				}
+				RKey.Close();
 			}
 
 			return bRetOk;

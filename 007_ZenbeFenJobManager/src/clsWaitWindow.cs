@@ -61,7 +61,10 @@ namespace ZenbeFen.JobManager
 			{
 				// Closing ends ShowDialog in WaitForJobFinished. The handler is then removed so
 				// the job no longer holds the form.
-				this.Close();
+				if(this.InvokeRequired)
+					this.BeginInvoke(new MethodInvoker(this.Close));
+				else
+					this.Close();
 
 				Job.OnAsyncJobStatusChange-=m_onJobChange;
 				m_Job=null;
@@ -79,6 +82,7 @@ namespace ZenbeFen.JobManager
 			wnd.m_Job=Job;
 			// This blocks until the job reaches a finished status.
 			wnd.ShowDialog();
+			wnd.Dispose();
 		}
 		#endregion
 		#region overrides
@@ -89,13 +93,11 @@ namespace ZenbeFen.JobManager
 
 			// The job may already be finished when the form is created. It then closes at once
 			// instead of waiting for an event that will not come.
-			if(m_Job.IsFinished())
+			clsAsyncJob job=m_Job;
+			job.OnAsyncJobStatusChange+=m_onJobChange;
+			if(job.IsFinished())
 			{
-				jobStateChange(m_Job, m_Job.Status, m_Job.Status);
-			}
-			else
-			{
-				m_Job.OnAsyncJobStatusChange+=m_onJobChange;
+				jobStateChange(job, job.Status, job.Status);
 			}
 		}
 

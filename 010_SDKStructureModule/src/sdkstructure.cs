@@ -171,6 +171,7 @@ namespace SDKStructureModule
 			catch
 			{
 				bOk = false;
+				if (fileXSD != null) fileXSD.Close();
 			}
 
 			if (bOk)
@@ -198,8 +199,8 @@ namespace SDKStructureModule
 					bOk = false;
 				}
 
-				// Both streams are closed only when both opened; if just the schema opened, it
-				// stays open.
+				// Both streams are closed here only when both opened; if just the schema opened, it
+				// is closed where the open failed.
 				fileXML.Close();
 				fileXSD.Close();
 			}
@@ -273,7 +274,7 @@ namespace SDKStructureModule
 
 					// The name is pasted into the XPath as is; a quote in it breaks the query.
 					string strXPathQuery = "//dn:DIANAV/MODULES/MODULE_DEC[@MOD_ID='" + strModuleName + "']";
-					if (_Dianav.SelectSingleNode(strXPathQuery,_NameSpaceMgrDianav) != null)
+					if (_bDianavActivated && _Dianav.SelectSingleNode(strXPathQuery,_NameSpaceMgrDianav) != null)
 					{
 						structureModule = new StructureModule((XmlElement)_Dianav.SelectSingleNode(strXPathQuery,_NameSpaceMgrDianav),_NameSpaceMgrDianav);
 						if (structureModule != null)
@@ -298,7 +299,7 @@ namespace SDKStructureModule
 				dynActivateDianav();
 
 				string strXPathQueryFuncID = "//dn:DIANAV/FUNCTION_IDS/FUNCTION_ID[@ID='" + iFunctionId.ToString() + "']";
-				XmlNode xmlFuncNode = _Dianav.SelectSingleNode(strXPathQueryFuncID,_NameSpaceMgrDianav);
+				XmlNode xmlFuncNode = _bDianavActivated ? _Dianav.SelectSingleNode(strXPathQueryFuncID,_NameSpaceMgrDianav) : null;
 
 				if (xmlFuncNode != null)
 				{

@@ -134,6 +134,9 @@ namespace DevExpress.XtraCharts {
 		/// Gantt X axes run reversed by default.
 		/// </summary>
 		protected override bool DefaultReverse { get { return true; } }
+		protected override ChartElement CreateObjectForClone() {
+			return new GanttAxisX(null);
+		}
 		internal GanttAxisX(GanttDiagram diagram) : base(diagram) {
 		}
 	}

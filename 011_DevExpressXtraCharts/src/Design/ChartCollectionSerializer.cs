@@ -32,13 +32,18 @@ namespace DevExpress.XtraCharts.Design
                 return null;
 
             // Items that failed to serialize are dropped. For example, three axes with one failure
-            // give an AddRange of two. The array element type comes from the runtime type of the
-            // first item, even if that item was dropped. MoveNext is bound to succeed here,
-            // because at least one item exists.
+            // give an AddRange of two. The array element type is the most derived class shared by
+            // the runtime types of all items, even those that were dropped. MoveNext is bound to
+            // succeed here, because at least one item exists.
             IEnumerator enumerator = collection.GetEnumerator();
             enumerator.MoveNext();
+            Type elementType = enumerator.Current.GetType();
+            while(enumerator.MoveNext()) {
+                while(enumerator.Current != null && !elementType.IsInstanceOfType(enumerator.Current))
+                    elementType = elementType.BaseType;
+            }
             CodeArrayCreateExpression initValues = new CodeArrayCreateExpression();
-            initValues.CreateType = new CodeTypeReference(enumerator.Current.GetType());
+            initValues.CreateType = new CodeTypeReference(elementType);
 
             foreach(CodeExpression e in expressions)
                 initValues.Initializers.Add(e);

@@ -243,7 +243,7 @@ namespace DevExpress.XtraCharts.Design {
 		/// returns null, and an empty selection returns an empty array.
 		/// </summary>
 		protected override object[] AddItems() {
-			PointsListForm pointForm = new PointsListForm(relations.ParentPoint);
+			using (PointsListForm pointForm = new PointsListForm(relations.ParentPoint)) {
 			if (pointForm.ShowDialog() == DialogResult.OK) {
                 SeriesPoint[] points = pointForm.GetSelectedPoints();                
 				ArrayList items = new ArrayList();
@@ -255,6 +255,7 @@ namespace DevExpress.XtraCharts.Design {
 				}
 
 				return (object[])items.ToArray(typeof(object));
+			}
 			}
 			return null;
 		}

@@ -50,6 +50,8 @@ namespace DevExpress.XtraCharts.Native
 		{
 			// Replace restores the saved clip exactly, whatever combine mode was applied.
 			gr.SetClip(defaultClipping, CombineMode.Replace);
+			defaultClipping.Dispose();
+			defaultClipping = null;
 		}
 
 		protected override void ExecuteInternal(Graphics gr)

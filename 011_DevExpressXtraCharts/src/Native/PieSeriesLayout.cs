@@ -27,15 +27,16 @@ namespace DevExpress.XtraCharts.Native {
 			PieSeriesLabel seriesLabel = view.Label;
 			if(seriesLabel == null)
 				return;
+			RectangleF labelBounds = Bounds;
 			if(seriesLabel.Position == PieSeriesLabelPosition.TwoColumns) {
-				GraphicUtils.InflateRect(Bounds, seriesLabel.ColumnIndent, seriesLabel.ColumnIndent);
+				labelBounds = GraphicUtils.InflateRect(Bounds, seriesLabel.ColumnIndent, seriesLabel.ColumnIndent);
 			}
 			int visiblePointCount = CalcVisiblePointCount(normValues);
 			for(int i = 0; i < pies.Length; i++) {
 				PieSeriesLabelViewData labelViewData = SeriesViewData.SeriesPointsViewData[i].LabelViewData as PieSeriesLabelViewData;
 				// A point whose label data is not pie-specific, or whose placement fails, loses
 				// its label entirely.
-				if((labelViewData == null) || (!labelViewData.Calculate(seriesLabel, pies[i], Bounds, SeriesViewData.SeriesPointsViewData[i].DrawOptions, normValues[i], visiblePointCount)))
+				if((labelViewData == null) || (!labelViewData.Calculate(seriesLabel, pies[i], labelBounds, SeriesViewData.SeriesPointsViewData[i].DrawOptions, normValues[i], visiblePointCount)))
 					SeriesViewData.SeriesPointsViewData[i].LabelViewData = null;
 			}
 		}

@@ -85,8 +85,8 @@ namespace DevExpress.XtraCharts.Native {
 			get { return ValueFilterMode.Max; }
 		}
 		protected override bool IsVisible(RangeBarSeriesLabel label) {
-			// Shown for every kind except None and MinValueLabel.
-			return label.Kind != RangeBarLabelKind.None && label.Kind != RangeBarLabelKind.MinValueLabel;
+			// Shown for every kind except None, MinValueLabel and OneLabel.
+			return label.Kind != RangeBarLabelKind.None && label.Kind != RangeBarLabelKind.MinValueLabel && label.Kind != RangeBarLabelKind.OneLabel;
 		}
 		protected override double CalcLabelPositionValue(double actualValue, double zeroValue) {
 			return actualValue;
@@ -131,8 +131,8 @@ namespace DevExpress.XtraCharts.Native {
 			get { return ValueFilterMode.Min; }
 		}
 		protected override bool IsVisible(RangeBarSeriesLabel label) {
-			// Shown for every kind except None and MaxValueLabel.
-			return label.Kind != RangeBarLabelKind.None && label.Kind != RangeBarLabelKind.MaxValueLabel;
+			// Shown for every kind except None, MaxValueLabel and OneLabel.
+			return label.Kind != RangeBarLabelKind.None && label.Kind != RangeBarLabelKind.MaxValueLabel && label.Kind != RangeBarLabelKind.OneLabel;
 		}
 		protected override double CalcLabelPositionValue(double actualValue, double zeroValue) {
 			return zeroValue;

@@ -119,7 +119,7 @@ namespace DevExpress.XtraCharts.Printing {
 			return obj != null && obj.GetType().Equals(this.GetType());
 		}
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			return GetType().GetHashCode();
 		}
 		#endregion
     }

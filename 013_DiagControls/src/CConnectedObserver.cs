@@ -152,7 +152,10 @@ namespace DiagControls
                                 _bLastAvailable = bValue;
                                 _bFirstUpdateAvailable = false;
 
-                                HandleUpdate(_oLastValue, _bLastAvailable);
+                                if (!_bFirstUpdateValue)
+                                {
+                                    HandleUpdate(_oLastValue, _bLastAvailable);
+                                }
                             }
                         }
                     } break;

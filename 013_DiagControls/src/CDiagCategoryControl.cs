@@ -172,6 +172,7 @@ namespace DiagControls
 					// note: the order of adding into the controls is responsible for the order 
 					// of updating (e.g. DoLayout (which will cause DoLayout in sub controls), BackgroundColor)
 					this.Controls.Remove(messageControl);
+					messageControl.Dispose();
 				}
 			}
 
@@ -190,6 +191,7 @@ namespace DiagControls
 			if (msg == null)
 			{
 				CDiagnosticData extData = _CCategory.DiagnosticData;
+				Image oldButtonImage = button.Image;
 				if (bExpand)
 				{
 					button.Image = Image.FromFile(extData.CategoryCollapseIcon);
@@ -197,6 +199,10 @@ namespace DiagControls
 				else
 				{
 					button.Image = Image.FromFile(extData.CategoryExpandIcon);
+				}
+				if (oldButtonImage != null)
+				{
+					oldButtonImage.Dispose();
 				}
 			}
 			bool redraw = false;
@@ -457,6 +463,7 @@ namespace DiagControls
 			if (pictureBox.Enabled != bEnable)
 			{
 				pictureBox.Enabled = bEnable;
+				Image oldImage = pictureBox.Image;
 				if (pictureBox.Enabled)
 				{
 					// Reloaded from file because the greyed bitmap replaced the original image.
@@ -470,6 +477,10 @@ namespace DiagControls
 						ControlPaint.DrawImageDisabled(g, pictureBox.Image, 0, 0, Color.Transparent);
 					}
 					pictureBox.Image = bitmap;
+				}
+				if (oldImage != null)
+				{
+					oldImage.Dispose();
 				}
 			}
 		}

@@ -186,7 +186,11 @@ namespace DiagControls
             {
             
                 // update header icon
-                Image HeaderImage = Image.FromFile(HighestCategory.HeaderIcon);
+                Image HeaderImage;
+                using (Image fileImage = Image.FromFile(HighestCategory.HeaderIcon))
+                {
+                    HeaderImage = new Bitmap(fileImage);
+                }
 
                 // While the display is stopped or disconnected, the icon is drawn greyed out to
                 // show that the status is not live.
@@ -197,10 +201,16 @@ namespace DiagControls
                     {
                         ControlPaint.DrawImageDisabled(g, HeaderImage, 0, 0, Color.Transparent);
                     }
+                    HeaderImage.Dispose();
                     HeaderImage = image;
                 }
 
+                Image oldImage = pictureBox.Image;
                 pictureBox.Image = HeaderImage;
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
     
                 // update header text
                 SetCategoryText(HighestCategory.Label);
@@ -442,22 +452,40 @@ namespace DiagControls
 			if (ctrl.Text.Length > 0)
 			{
 				System.Drawing.Graphics g = ctrl.CreateGraphics();
+				try
+				{
+					System.Drawing.CharacterRange[] pCharRange = { new CharacterRange(0, ctrl.Text.Length) };
+					// The 11111 pixel wide rectangle keeps the text on one line, so only its own width
+					// limits the measure.
+					System.Drawing.RectangleF calRect = new System.Drawing.RectangleF(0, 0, 11111, 16);
+					using (System.Drawing.StringFormat sf = new System.Drawing.StringFormat())
+					{
+						sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.FitBlackBox;
+						sf.SetMeasurableCharacterRanges(pCharRange);
+						Region[] pRegions = new Region[1];
+						pRegions = g.MeasureCharacterRanges(ctrl.Text, ctrl.Font, calRect, sf);
 
-				System.Drawing.CharacterRange[] pCharRange = { new CharacterRange(0, ctrl.Text.Length) };
-				// The 11111 pixel wide rectangle keeps the text on one line, so only its own width
-				// limits the measure.
-				System.Drawing.RectangleF calRect = new System.Drawing.RectangleF(0, 0, 11111, 16);
-				System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
-				sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.FitBlackBox;
-				sf.SetMeasurableCharacterRanges(pCharRange);
-				Region[] pRegions = new Region[1];
-				pRegions = g.MeasureCharacterRanges(ctrl.Text, ctrl.Font, calRect, sf);
+						RectangleF measureRect1;
+						try
+						{
+							measureRect1 = pRegions[0].GetBounds(g);
+						}
+						finally
+						{
+							foreach (Region r in pRegions)
+							{
+								r.Dispose();
+							}
+						}
 
-				RectangleF measureRect1 = pRegions[0].GetBounds(g);
-				g.Dispose();
-
-				// The measured width is rounded to the nearest pixel.
-				return (int) (measureRect1.Width + 0.5);
+						// The measured width is rounded to the nearest pixel.
+						return (int) (measureRect1.Width + 0.5);
+					}
+				}
+				finally
+				{
+					g.Dispose();
+				}
 			}
 			return 0;
 		}

@@ -77,7 +77,9 @@ namespace DiagControls
 		{
 			CDiagnosticData datDiagnostic = _CMessageData.Category.DiagnosticData;
 			// The icon is reloaded from file on every call, even when the state does not change.
+			Image imgOld = button.Image;
 			button.Image = Image.FromFile(bExpand == true ? datDiagnostic.MessageCollapseIcon : datDiagnostic.MessageExpandIcon);
+			if(imgOld != null) imgOld.Dispose();
 
 			bool bFill = false;
 

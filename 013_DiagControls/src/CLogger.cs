@@ -110,17 +110,22 @@ namespace DiagControls
 
 			string sFilename = sDir + _csLogFilename;
 
-			string sContent = _sbLog.ToString();
+			string sContent;
+			lock (_sbLog)
+			{
+				sContent = _sbLog.ToString();
+			}
 
 			// write file
 			try
 			{
 				// The file is overwritten on each call, and any write error is swallowed, so
 				// logging never throws.
-				StreamWriter sw = File.CreateText(sFilename);
-				sw.Write(sContent);
-				sw.Flush();
-				sw.Close();
+				using (StreamWriter sw = File.CreateText(sFilename))
+				{
+					sw.Write(sContent);
+					sw.Flush();
+				}
 			}
 			catch (Exception)
 			{

@@ -128,9 +128,8 @@ namespace DiagControls
 				{
 					_oSubId = (uint)(1 << (int)uiBit);
 
-					// A SUBID of 0 is rejected as a bit number, although its mask of 1 has already
-					// been stored.
-					if (uiBit == 0)
+					// A resulting mask of 0 is rejected.
+					if (Convert.ToUInt32(_oSubId) == 0)
 					{
 						log.Add(elem, "Message error: SUBID result 0. SUBID : VARID", _oSubId, _sVarId);
 						return false;

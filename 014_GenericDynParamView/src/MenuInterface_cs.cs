@@ -192,7 +192,7 @@ namespace GenericDynParamView
     {
         public static bool IsNotUnique(string id)
         {
-            if (!id.StartsWith("__"))
+            if (!id.StartsWith("__") || id.Length <= 2)
             {	// there have to be a prefix "__".
                 return false;
             }
@@ -427,6 +427,7 @@ namespace GenericDynParamView
                                         m._Matched = true;
                                         changeCount++;
                                         prevMatchedObsIdx = idxObs;
+                                        prevMatchedStrucIdx = i_menuMatch;
 
                                         int notuniqIdx = m._NotUniqueIdx;
                                         foreach (MenuMatchedItem x in menuMatched)

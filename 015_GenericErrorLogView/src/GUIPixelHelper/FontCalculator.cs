@@ -91,6 +91,12 @@ namespace GUIPixelHelper
                     // the region's width as text width should be sufficient. Rounding up
                     // is applied assuming floats are rounded off somewhere.
                     iWidth = (int)(rectRegion.Width + 0.5);
+
+                    foreach (Region region in rgRegions)
+                    {
+                        region.Dispose();
+                    }
+                    strFormat.Dispose();
                 }
 
                 ctrlGraphics.Dispose();

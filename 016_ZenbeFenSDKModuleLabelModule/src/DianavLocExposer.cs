@@ -431,15 +431,18 @@ namespace ZenbeFen.SDKModule.LabelModule
 							htScope = htLang[_cstrInternalHelpFileParameters] as Hashtable;
 						}
 
-						ParamDataSimple pTemp = new ParamDataSimple(_cstrInternalParamHelpFileFRef);
-						pTemp.AddLabel(xmlScope.GetAttribute(_cstrFREFAttribute, string.Empty), null);
-						// Hashtable.Add throws on a duplicate key, so a second HELPFILE element in
-						// the same language, even from another file, raises an exception here.
-						htScope.Add(_cstrInternalParamHelpFileFRef, pTemp);
+						// A help file already present for the language takes precedence over a later
+						// HELPFILE element, even from another file.
+						if (! htScope.Contains(_cstrInternalParamHelpFileFRef))
+						{
+							ParamDataSimple pTemp = new ParamDataSimple(_cstrInternalParamHelpFileFRef);
+							pTemp.AddLabel(xmlScope.GetAttribute(_cstrFREFAttribute, string.Empty), null);
+							htScope.Add(_cstrInternalParamHelpFileFRef, pTemp);
 
-						pTemp = new ParamDataSimple(_cstrInternalParamHelpFileAnchors);
-						pTemp.AddLabel(xmlScope.GetAttribute(_cstrAnchorAttibute, string.Empty), null);
-						htScope.Add(_cstrInternalParamHelpFileAnchors, pTemp);
+							pTemp = new ParamDataSimple(_cstrInternalParamHelpFileAnchors);
+							pTemp.AddLabel(xmlScope.GetAttribute(_cstrAnchorAttibute, string.Empty), null);
+							htScope[_cstrInternalParamHelpFileAnchors] = pTemp;
+						}
 					}
 				}
 			}

@@ -89,5 +89,17 @@ namespace Tests.Core
 			Assert.Null(new DianavLocExposer(dir, null).GetParameterData("en", "GLOBAL", "P1"));
 			Assert.NotNull(new DianavLocExposer(FakeHost.Data, null).GetParameterData("en", "GLOBAL", "P1"));
 		}
+
+		[Fact]
+		public void AdditionalFileWithHelpFileOfLoadedLanguageStillLoads()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "core_twohelpfiles");
+			Directory.CreateDirectory(dir);
+			foreach (string file in new[] { "DianavLoc_schema.xsd", "DianavLoc.xml" })
+				File.Copy(Path.Combine(FakeHost.Data, file), Path.Combine(dir, file), true);
+			File.WriteAllText(Path.Combine(dir, "Extra.xml"), "<DIANAVLOC xmlns=\"http://www.zenbefen.biz/2003/dianavloc\"><LANG ID=\"en\"><HELPFILE FREF=\"extra.chm\" ANCHORS=\"1\"/>"
+				+ "<SCOPE ID=\"GLOBAL\"><ID NAME=\"P9\"><LABEL>Level</LABEL></ID></SCOPE></LANG></DIANAVLOC>");
+			Assert.NotNull(new DianavLocExposer(dir, new[] { "Extra.xml" }).GetParameterData("en", "GLOBAL", "P9"));
+		}
 	}
 }

@@ -199,14 +199,19 @@ namespace ZenbeFen.SDKModule.LabelModule
 						ModuleData pModuleData = null;
 						lock( _AttachedModules.SyncRoot )
 							pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-						// Initialize resolves the texts and may start attribute observers. Only
-						// after that is the object made reachable through its handle.
-						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+						if( pModuleData != null )
+						{
+							// Initialize resolves the texts and may start attribute observers. Only
+							// after that is the object made reachable through its handle.
+							pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 
-						lock( _ObservedObjects.SyncRoot )
-							_ObservedObjects.Add (lRet, pData);
+							lock( _ObservedObjects.SyncRoot )
+								_ObservedObjects.Add (lRet, pData);
 
-						iRet = 0;
+							iRet = 0;
+						}
+						else
+							lRet = 0;
 					}
 					else
 					{
@@ -243,11 +248,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 						ModuleData pModuleData = null;
 						lock( _AttachedModules.SyncRoot )
 							pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+						if( pModuleData != null )
+						{
+							pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 
-						lock( _ObservedObjects.SyncRoot )
-							_ObservedObjects.Add(lRet, pData);
-						iRet = 0;
+							lock( _ObservedObjects.SyncRoot )
+								_ObservedObjects.Add(lRet, pData);
+							iRet = 0;
+						}
+						else
+							lRet = 0;
 					}
 					else
 					{
@@ -284,11 +294,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 						ModuleData pModuleData = null;
 						lock( _AttachedModules.SyncRoot )
 							pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+						if( pModuleData != null )
+						{
+							pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 
-						lock( _ObservedObjects.SyncRoot )
-							_ObservedObjects.Add(lRet, pData);
-						iRet = 0;
+							lock( _ObservedObjects.SyncRoot )
+								_ObservedObjects.Add(lRet, pData);
+							iRet = 0;
+						}
+						else
+							lRet = 0;
 					}
 					else
 					{
@@ -327,11 +342,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 					ModuleData pModuleData = null;
 					lock( _AttachedModules.SyncRoot )
 						pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-					pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+					if( pModuleData != null )
+					{
+						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 
-					lock( _ObservedObjects.SyncRoot )
-						_ObservedObjects.Add(lRet, pData);
-					iRet = 0;
+						lock( _ObservedObjects.SyncRoot )
+							_ObservedObjects.Add(lRet, pData);
+						iRet = 0;
+					}
+					else
+						lRet = 0;
 				}
 				else
 				{
@@ -385,11 +405,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 						ModuleData pModuleData = null;
 						lock( _AttachedModules.SyncRoot )
 							pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+						if( pModuleData != null )
+						{
+							pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 					
-						lock( _ObservedObjects.SyncRoot )
-							_ObservedObjects.Add(lRet, pData);
-						iRet = 0;
+							lock( _ObservedObjects.SyncRoot )
+								_ObservedObjects.Add(lRet, pData);
+							iRet = 0;
+						}
+						else
+							lRet = 0;
 					}
 					else
 					{
@@ -426,11 +451,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 						ModuleData pModuleData = null;
 						lock( _AttachedModules.SyncRoot )
 							pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+						if( pModuleData != null )
+						{
+							pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 						
-						lock( _ObservedObjects.SyncRoot )
-							_ObservedObjects.Add(lRet, pData);
-						iRet = 0;
+							lock( _ObservedObjects.SyncRoot )
+								_ObservedObjects.Add(lRet, pData);
+							iRet = 0;
+						}
+						else
+							lRet = 0;
 					}
 					else
 					{
@@ -469,11 +499,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 					ModuleData pModuleData = null ;
 					lock( _AttachedModules.SyncRoot )
 						pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-					pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+					if( pModuleData != null )
+					{
+						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 
-					lock( _ObservedObjects.SyncRoot )
-						_ObservedObjects.Add(lRet, pData);
-					iRet = 0;
+						lock( _ObservedObjects.SyncRoot )
+							_ObservedObjects.Add(lRet, pData);
+						iRet = 0;
+					}
+					else
+						lRet = 0;
 				}
 				else
 				{
@@ -508,11 +543,16 @@ namespace ZenbeFen.SDKModule.LabelModule
 						ModuleData pModuleData = null;
 						lock( _AttachedModules.SyncRoot )
 							pModuleData = _AttachedModules[hModuleHandle] as ModuleData;
-						pData.Initialize(pModuleData, _DianavLoc, SDKManager);
+						if( pModuleData != null )
+						{
+							pData.Initialize(pModuleData, _DianavLoc, SDKManager);
 
-						lock( _ObservedObjects.SyncRoot )
-							_ObservedObjects.Add(lRet, pData);
-						iRet = 0;
+							lock( _ObservedObjects.SyncRoot )
+								_ObservedObjects.Add(lRet, pData);
+							iRet = 0;
+						}
+						else
+							lRet = 0;
 					}
 					else
 					{
@@ -812,16 +852,26 @@ namespace ZenbeFen.SDKModule.LabelModule
 								// StopObservation can always find an enabled observer. If Enable
 								// throws, the entry stays and is removed later by Release.
 								lObsHandle = iOB.Attach(hObserver, (ISDKObserverCallback)this);
+								bool bAdded = false;
 								lock(this)
 								{
 									if( _ActiveObservers == null )
 										_ActiveObservers = new System.Collections.Hashtable();
-									_ActiveObservers.Add(enObserverType, new SDKObserveData(iOB, lObsHandle));
+									if( !_ActiveObservers.Contains(enObserverType) )
+									{
+										_ActiveObservers.Add(enObserverType, new SDKObserveData(iOB, lObsHandle));
+										bAdded = true;
+									}
 								}
 
-								iOB.Enable(lObsHandle);
+								if( bAdded )
+								{
+									iOB.Enable(lObsHandle);
 
-								bRet = true;
+									bRet = true;
+								}
+								else
+									iOB.Detach(lObsHandle);
 							}
 						}
 					}

@@ -65,7 +65,7 @@ namespace ZenbeFen.SDKModule.LabelModule
 			else if (hObserver == _ciLabelRefHandle)
 			{
 				_arLastValidItems = varNewValue as System.Array;
-				if (ParameterData != null)
+				if (ParameterData != null && _lLastIndex != null)
 				{
 					ModData.Callback.Update(HandleUpdate, GetUpdateString());
 				}

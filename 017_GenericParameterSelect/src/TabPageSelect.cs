@@ -393,12 +393,12 @@ namespace GenericParameterSelect
 
 		public void Disable(int nestinglevels)
 		{
-			_MngTreeMenuRoot.Disable(2);
+			_MngTreeMenuRoot.Disable(nestinglevels);
 		}
 
 		public void Detach(int nestinglevels)
 		{
-			_MngTreeMenuRoot.Detach(2);
+			_MngTreeMenuRoot.Detach(nestinglevels);
 		}
 		#endregion expand
 		#region tree view events

@@ -630,7 +630,10 @@ namespace GenericParameterSelect
 		{
 			SizeF lenText;
 			lenText = new SizeF();
-			lenText = CreateGraphics().MeasureString(linkLabelConfigure.Text, linkLabelConfigure.Font);
+			using (Graphics g = CreateGraphics())
+			{
+				lenText = g.MeasureString(linkLabelConfigure.Text, linkLabelConfigure.Font);
+			}
 
 			_iControlParamLabelTextWidth = (int)lenText.Width + 1 + CWGenericSDKModule.API.GetSystemMetrics(_ciSmCxEdge) * 2;
 			if (	_enControlState == enumControlState.ControlStateButton

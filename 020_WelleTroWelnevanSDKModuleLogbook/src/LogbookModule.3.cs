@@ -236,7 +236,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 			{
 				// Each step here is written and then answered through the masq response read.
 				WriteLogbookMasqParamPB(_LogBookAttributes.Type, logBookType, (byte)_LogBookAccess.Write, logBookType);		// log book type
-				ReadLogbookMasqParamPB(logbook);
+				ReadLogbookMasqParamPB(logBookType);
 		
 				WriteLogbookMasqParamPB(_LogBookAttributes.SelectedEntry, logBookIndex, (byte)_LogBookAccess.Write, logbook);	// selected entry index
 				ReadLogbookMasqParamPB(logbook);

@@ -396,11 +396,10 @@ namespace WelleTro.Welnevan.SDKModule
                         }
                         else if (this._ControlToInvoke is Control)
                         {
-                            // Reading Control.Handle creates the window handle if it does not
-                            // exist yet. The reply is posted only when that handle is non-zero and
-                            // the caller is on another thread. When the caller is already on the
-                            // control's thread, it falls through to the direct call.
-                            if (((Control)this._ControlToInvoke).Handle.ToInt32() != 0 && ((Control)this._ControlToInvoke).InvokeRequired)
+                            // The reply is posted only when the control's window handle already
+                            // exists and the caller is on another thread. Otherwise it falls
+                            // through to the direct call.
+                            if (((Control)this._ControlToInvoke).IsHandleCreated && ((Control)this._ControlToInvoke).InvokeRequired)
                             {
                                 bInvokeExecuted = false;
                                 object[] args = new object[2];
@@ -696,9 +695,9 @@ namespace WelleTro.Welnevan.SDKModule
                 }
                 else if (this._ControlToInvoke is Control)
                 {
-                    // The Handle read creates the handle if needed. The update is posted only when
-                    // the caller is off the control's thread.
-                    if (((Control)this._ControlToInvoke).Handle.ToInt32() != 0 && ((Control)this._ControlToInvoke).InvokeRequired)
+                    // The update is posted only when the control's handle already exists and the
+                    // caller is off the control's thread.
+                    if (((Control)this._ControlToInvoke).IsHandleCreated && ((Control)this._ControlToInvoke).InvokeRequired)
                     {
                         bInvokeExecuted = false;
                         object[] args = new object[2];

@@ -31,6 +31,7 @@ namespace WelleTro.Welnevan.SDKModule.ObserveModule
 
             _updateTimer = new System.Timers.Timer();
             _updateTimer.Interval = 10000;  // in ms
+            _updateTimer.SynchronizingObject = this;
             _updateTimer.Enabled = true;
             _updateTimer.Elapsed += new ElapsedEventHandler(UpdateTimeout);
         }

@@ -447,23 +447,27 @@ namespace WelleTro.Welnevan.SDKModule.ObserveModule
                     ArrayList observerData = (ArrayList)observerParameters[tabPageIndex];
                     foreach (observerParameter parameter in observerData)
                     {
-                        if (parameter.AttributeObserver == null)
+                        try
                         {
-                            ISDKDDObjectID newObjectID = this._sdkManager.GetObjectID(enumSDKAccessType.SDKAS_ACCESS_TYPE_VARIABLE, parameter.ParameterName);
-                            if (newObjectID != null)
+                            if (parameter.AttributeObserver == null)
                             {
-                                ISDKObjectObserver objectObserver = this._sdkManager.GetObjectObserver(newObjectID);
-                                if (objectObserver != null)
+                                ISDKDDObjectID newObjectID = this._sdkManager.GetObjectID(enumSDKAccessType.SDKAS_ACCESS_TYPE_VARIABLE, parameter.ParameterName);
+                                if (newObjectID != null)
                                 {
-                                    parameter.AttributeObserver = objectObserver.GetStdAttributeObserver(parameter.ObserverType);
-                                    if (parameter.AttributeObserver != null)
+                                    ISDKObjectObserver objectObserver = this._sdkManager.GetObjectObserver(newObjectID);
+                                    if (objectObserver != null)
                                     {
-                                        parameter.Handle = parameter.AttributeObserver.Attach(parameter.Identifier, this._SDKWrapper);
-                                        parameter.AttributeObserver.Enable(parameter.Handle);
+                                        parameter.AttributeObserver = objectObserver.GetStdAttributeObserver(parameter.ObserverType);
+                                        if (parameter.AttributeObserver != null)
+                                        {
+                                            parameter.Handle = parameter.AttributeObserver.Attach(parameter.Identifier, this._SDKWrapper);
+                                            parameter.AttributeObserver.Enable(parameter.Handle);
+                                        }
                                     }
                                 }
                             }
                         }
+                        catch { ;}
                     }
                 }
             }
@@ -714,7 +718,7 @@ namespace WelleTro.Welnevan.SDKModule.ObserveModule
             {
                 BarGraphControl newBarTextBox;
 
-                if (menu.IndexOf("Impedance") > 0)
+                if (menu.IndexOf("Impedance") >= 0)
                 {
                     newBarTextBox = new BarGraphControl(true);
                 }
@@ -730,7 +734,7 @@ namespace WelleTro.Welnevan.SDKModule.ObserveModule
                 myItem.MinSize = new Size(100, 110);
 
                 string[] variables = this.ParseDianavMenuForVariables(dianavNamespaceManager, dianavXMLDoc, menu);
-                if (menu.IndexOf("Impedance") > 0)
+                if (menu.IndexOf("Impedance") >= 0)
                 {
                     mainPlot.AddAxisToDisplay(this.incrementPlotIdentifier, plotColors[enumColor], true);
                 }

@@ -149,13 +149,16 @@ namespace PrintUtility
             //the correct printer name has to be selected to get the correct horizontal margin information
             this.PrinterSettings.PrinterName = sPrinterName;
             Graphics gfx = this.PrinterSettings.CreateMeasurementGraphics();
-            // The HDC is obtained here and never released in this method.
+            // The HDC is obtained here and released once the offset has been read.
             IntPtr hdc = gfx.GetHdc();
 
             // PHYSICALOFFSETX is in device units, so the margin depends on the printer resolution.
             // The right margin takes the same value because only the left offset is read.
             _iHMarginLeft = GetDeviceCaps(hdc, _iPHYSICALOFFSETX);
             _iHMarginRight = _iHMarginLeft;
+
+            gfx.ReleaseHdc(hdc);
+            gfx.Dispose();
   
             return true;
         }
@@ -194,6 +197,8 @@ namespace PrintUtility
             // graphics are dropped and IntPtr.Zero is returned, so EndDocument will do nothing.
             if (StartDoc(_ipHDC, sOutputFileName, bPrintToFile) <= 0)
             {
+                _graphics.ReleaseHdc(_ipHDC);
+                _graphics.Dispose();
                 _graphics = null;
                 _ipHDC = IntPtr.Zero;
             }
@@ -284,12 +289,11 @@ namespace PrintUtility
             // BeginPage or EndPage the level is 0 and this returns false.
             if (_iMappingMode > 0)
             {
-                RestoreDC(iHDC, _iMappingMode);
+                bool bRestored = RestoreDC(iHDC, _iMappingMode);
             
-                // The value passed to SetMapMode is the SaveDC level stored by StoreContext, not a
-                // mapping mode read from the device context.
-                int iSetMapMode = SetMapMode(iHDC, _iMappingMode);
-                if (iSetMapMode > 0)
+                // RestoreDC brings back the mapping mode saved by StoreContext along with the rest
+                // of the device context state.
+                if (bRestored)
                 {
                     bReturn = true;
                 }
@@ -305,6 +309,9 @@ namespace PrintUtility
                 // Only a handle from a successful StartPrintDocument reaches this call. The fields
                 // are cleared afterwards so a second call does nothing.
                 EndDoc((int)_ipHDC);
+
+                _graphics.ReleaseHdc(_ipHDC);
+                _graphics.Dispose();
                 
                 _ipHDC = IntPtr.Zero;
 
@@ -326,8 +333,9 @@ namespace PrintUtility
             
             ManagementScope scope = new System.Management.ManagementScope(@"\root\cimv2");
             scope.Connect();
-            ManagementObjectSearcher queryObj = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_Printer");
-            foreach (ManagementObject obj in queryObj.Get())
+            using (ManagementObjectSearcher queryObj = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_Printer"))
+            using (ManagementObjectCollection colPrinters = queryObj.Get())
+            foreach (ManagementObject obj in colPrinters)
             {
                 // The comparison is exact and case-sensitive, so the name has to match the WMI
                 // Name property.

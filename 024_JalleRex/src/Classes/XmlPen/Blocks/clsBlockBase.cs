@@ -1327,8 +1327,8 @@ namespace JalleRex.Classes.XmlPen.Blocks
 			if(m_BorderThickness > 0)
 			{
 				// Border thickness is already clamped to 0..50 by processBorder.
-				Pen penBorder = new Pen(m_BorderColor, m_BorderThickness);
-				gr.DrawRectangle(penBorder, rectDrawRegionBorder.Left, rectDrawRegionBorder.Top, rectDrawRegionBorder.Width, rectDrawRegionBorder.Height);
+				using(Pen penBorder = new Pen(m_BorderColor, m_BorderThickness))
+					gr.DrawRectangle(penBorder, rectDrawRegionBorder.Left, rectDrawRegionBorder.Top, rectDrawRegionBorder.Width, rectDrawRegionBorder.Height);
 			}
 		}
 

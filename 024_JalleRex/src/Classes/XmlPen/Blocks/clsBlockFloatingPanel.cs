@@ -583,9 +583,12 @@ namespace JalleRex.Classes.XmlPen.Blocks
                     //set panel drawing rectangle dimensions  
                     RectangleF rectRef = rectBlockRef;
                     // The fill area is trimmed against the first rectangle recorded in this list
-                    // so far. The list must already hold an entry, or this lookup fails.
-                    RectangleF dockingLeftRect = (RectangleF)arrChildRects[0];
-                    this.setFillRect(ref rectRef, dockingLeftRect, child);
+                    // so far. When the list holds no entry, the area is left untrimmed.
+                    if (arrChildRects.Count > 0)
+                    {
+                        RectangleF dockingLeftRect = (RectangleF)arrChildRects[0];
+                        this.setFillRect(ref rectRef, dockingLeftRect, child);
+                    }
 
                     //draw it
                     rectDrawingChild = child.GetDrawingSize(ref gr, rectRef, true, out bExtendsBeyondParentX);
@@ -713,8 +716,8 @@ namespace JalleRex.Classes.XmlPen.Blocks
                     {
                         // The fill area must start at or after the right edge of the docked
                         // rectangle. Its own right edge is kept, so only its left side moves in.
-                        rectForDrawing.X = dockRect.Right;
                         rectForDrawing.Width = rectForDrawing.Right - dockRect.Right;
+                        rectForDrawing.X = dockRect.Right;
                     }
 
                     if (dockBlock.DockingType == enumDockingType.Right
@@ -779,9 +782,9 @@ namespace JalleRex.Classes.XmlPen.Blocks
 
             if (this.m_AutosizeY)
             {
-                // The height is the parent height plus the panel's offset from the parent top.
-                // Example: parent Y=50, H=700 and panel Y=80 give H=730.
-                rect.Height = rectParentBlock.Height + (rect.Y - rectParentBlock.Y);
+                // The height is the parent height less the panel's offset from the parent top.
+                // Example: parent Y=50, H=700 and panel Y=80 give H=670.
+                rect.Height = rectParentBlock.Height - (rect.Y - rectParentBlock.Y);
             }
 
             return rect;
@@ -918,14 +921,13 @@ namespace JalleRex.Classes.XmlPen.Blocks
                 //draw the child
                 block.DrawBlock(ref gr, rectDrawingBlock, new PointF(0, 0));
             }
-            // Clearing resets the indexes for the next pass. It also means the fill pass finds no
-            // earlier rectangles in this list.
-            arrChildRects.Clear();
+            // The rectangles are kept, so the fill pass trims against the first docked one as the
+            // sizing does; each pass reads its own rectangles from where they start.
+            i1 = arrChildRects.Count;
 
             //draw the child docked right
             this.processChildLayout(ref gr, ref arrChildRects, blocksDockingLeft, blocksDockingRight, blocksDockingFill,
                         enumDockingType.Right, ref rectDrawRegion, rectForDrawing, bAllowAutosize);
-            i1 = 0;
             foreach (clsBlockFloatingPanel block in blocksDockingRight)
             {
                 if (block == null)
@@ -944,13 +946,12 @@ namespace JalleRex.Classes.XmlPen.Blocks
                 //draw the child
                 block.DrawBlock(ref gr, rectDrawingBlock, new PointF(0f, 0f));  
             }
-            arrChildRects.Clear();
+            i1 = arrChildRects.Count;
 
             //draw the fill children
             this.processChildLayout(ref gr, ref arrChildRects, blocksDockingLeft, blocksDockingRight, blocksDockingFill,
                         enumDockingType.Fill, ref rectDrawRegion, rectForDrawing, bAllowAutosize);
             //send to draw
-            i1 = 0;
             foreach (clsBlockFloatingPanel block in blocksDockingFill)
             {
                 if (block == null)

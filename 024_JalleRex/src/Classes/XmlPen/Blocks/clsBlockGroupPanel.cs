@@ -336,8 +336,8 @@ namespace JalleRex.Classes.XmlPen.Blocks
 
 		public override bool GetDataSet(out System.Data.DataSet dsFull, out System.Data.DataSet dsCurrentCustomized)
 		{
-			// Both outputs are the same schema-only copy of the data set, without any rows.
-			dsFull = m_DataSet.Clone();
+			// Both outputs are one copy of the panel's data set, with all of its rows.
+			dsFull = (m_DataSet != null) ? m_DataSet.Copy() : null;
 			dsCurrentCustomized = dsFull;
 			return true;
 		}

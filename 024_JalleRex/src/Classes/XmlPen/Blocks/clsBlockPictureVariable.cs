@@ -43,7 +43,7 @@ namespace JalleRex.Classes.XmlPen.Blocks
 			if (image != null)
 			{
 				// convert the reference pixel size into %
-				if (image.Height / image.Width > 1)
+				if ((float)image.Height / image.Width > 1)
 				{
 					m_Position.Width = image.Width  * (m_Position.Height / image.Height);
 				}
@@ -181,9 +181,11 @@ namespace JalleRex.Classes.XmlPen.Blocks
 						try
 						{
 							// Image.FromStream needs its stream open for the image's lifetime, so
-							// closing it right after loading is something to keep in mind when
-							// changing this.
-							image = Image.FromStream(imageStream);
+							// the image is copied before the stream is closed.
+							using (Image loadedImage = Image.FromStream(imageStream))
+							{
+								image = new Bitmap(loadedImage);
+							}
 						}
 						catch {}
 						imageStream.Close();

@@ -132,6 +132,7 @@ namespace JalleRex.Classes.XmlPen.Blocks
 				szText = gr.MeasureString(sText, f, (int)rectMessageText.Width, fmt);
 				f.Dispose();
 				f = null;
+				fmt.Dispose();
 
 				// convert the reference pixel size into %
 				if (m_AutosizeX == true)
@@ -233,6 +234,7 @@ namespace JalleRex.Classes.XmlPen.Blocks
 				gr.DrawString(sText, f, brush, rectTextDrawAreaOrig, fmt);
 				f.Dispose();
 				f = null;
+				fmt.Dispose();
 
 			}
 			// Draw my border if required!

@@ -104,7 +104,7 @@ namespace Tests.Print
 			Assert.True(more.Count > 1);
 			// item values, docked right in the floating panels of the group rows; the two-column tag list
 			Assert.True(PrintSupport.Ink(more[1], new Rectangle(480, 210, 100, 280)) > 300);
-			Assert.True(PrintSupport.Ink(more[1], new Rectangle(440, 50, 100, 60)) > 100);
+			Assert.True(PrintSupport.Ink(more[1], new Rectangle(420, 50, 100, 60)) > 100);
 		}
 	}
 }

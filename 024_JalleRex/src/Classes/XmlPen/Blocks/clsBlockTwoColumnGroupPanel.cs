@@ -99,13 +99,13 @@ namespace JalleRex.Classes.XmlPen.Blocks
 		}
 
 		/// <summary>
-		/// Both outputs refer to the same schema-only clone, so no rows are returned and a change
+		/// Both outputs refer to the same copy of the data set, with all of its rows, so a change
 		/// to one shows in the other.
 		/// </summary>
 		public override bool GetDataSet (out DataSet dsFull, out DataSet dsCurrentCustomized)
 		{
 			// Output all bound datas
-			dsFull				= m_DataSet.Clone ();
+			dsFull				= (m_DataSet != null) ? m_DataSet.Copy () : null;
 			dsCurrentCustomized	= dsFull;
 
 			return true;
@@ -420,8 +420,9 @@ namespace JalleRex.Classes.XmlPen.Blocks
 			// Restore background and border
 			doDrawBorder (ref gr, myRect, rectDrawRegion);
 
+			float	fSeparatorWidth = getColumnSeparatorWidth(myRect.Width);
 			// Column width calculation according to available width
-			myRect.Width = (myRect.Width - ((c_iNumberOfColumns-1)*getColumnSeparatorWidth(myRect.Width))) / c_iNumberOfColumns;
+			myRect.Width = (myRect.Width - ((c_iNumberOfColumns-1)*fSeparatorWidth)) / c_iNumberOfColumns;
 
 
 			if ((m_DataSet != null) && (m_DataSet.Tables.Contains(m_mainTable)))
@@ -435,9 +436,9 @@ namespace JalleRex.Classes.XmlPen.Blocks
 			// draw each column
 			for (int i=0; i<c_iNumberOfColumns; i++)
 			{
-				// Each column after the first is shifted by its width plus twice the separator
+				// Each column after the first is shifted by its width plus the separator
 				// width.
-				RectangleF		myColumnRect = new RectangleF (myRect.X+i*(myRect.Width+2*getColumnSeparatorWidth(myRect.Width)),
+				RectangleF		myColumnRect = new RectangleF (myRect.X+i*(myRect.Width+fSeparatorWidth),
 																myRect.Y, myRect.Width, 0);
 
 				bool			bColumnIsFull = false;
@@ -471,13 +472,14 @@ namespace JalleRex.Classes.XmlPen.Blocks
 				if (i < c_iNumberOfColumns-1)
 				{
 					//draw vertical lines
-					float		x1	= myColumnRect.Right+getColumnSeparatorWidth(myRect.Width);
+					float		x1	= myColumnRect.Right+fSeparatorWidth/2;
 					float		y1	= myRect.Top+c_iLineVerticalOffset;
 					float		x2	= x1;
 					float		y2	= myRect.Bottom;
-					Pen			myPen = new Pen(Color.FromKnownColor (KnownColor.Gray));
-
-					gr.DrawLine (myPen, x1, y1, x2, y2);
+					using (Pen	myPen = new Pen(Color.FromKnownColor (KnownColor.Gray)))
+					{
+						gr.DrawLine (myPen, x1, y1, x2, y2);
+					}
 				}
 			}
 			

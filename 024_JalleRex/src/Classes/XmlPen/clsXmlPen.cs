@@ -172,6 +172,12 @@ namespace JalleRex.Classes.XmlPen
 
 				}
 
+				foreach (DictionaryEntry item in m_hstBlocks)
+				{
+					((clsBlockBase)item.Value).Dispose ();
+				}
+				m_hstBlocks.Clear ();
+
 				nodeList = m_xmlLayout.SelectNodes ("//Page/Block", xmlns);
 				if (nodeList != null)
 				{
@@ -252,10 +258,15 @@ namespace JalleRex.Classes.XmlPen
 
 							}
 						}
+						else
+						{
+							mainDrawingBlock = null;
+						}
 					}
 				}
 				catch
 				{
+					mainDrawingBlock = null;
 				}
 			}
 

@@ -79,6 +79,8 @@ namespace SDKOCTitlePage.Classes
 				if ( LoadingType == enumXmlLoadingType.XmlAsResource)
 				{
 					xmlSchemaStream = assem.GetManifestResourceStream(XmlSchemaPath);
+					if ( xmlSchemaStream == null)
+						throw new FileNotFoundException("Schema resource not found", XmlSchemaPath);
 				}
 				if ( LoadingType == enumXmlLoadingType.XmlAsFile)
 				{
@@ -118,6 +120,8 @@ namespace SDKOCTitlePage.Classes
 			{
 				m_sParseResult = e.Message;
 				m_bHasErrors = true;
+				if ( xmlSchemaStream != null)
+					xmlSchemaStream.Close();
 				return false;
 			}
 		
@@ -146,7 +150,6 @@ namespace SDKOCTitlePage.Classes
 					
 				// Output validity status
 				// ======================
-				m_bHasErrors = false;
 				bLoaded = true;
 			}
 
@@ -259,6 +262,7 @@ namespace SDKOCTitlePage.Classes
 				{
                     XmlTextReader xr = new XmlTextReader(sr);
                     xr.XmlResolver = null;
+                    xr.MoveToContent();
 					ret = xr.ReadOuterXml();
                     sr.Close();
                     sr = null;

@@ -430,7 +430,8 @@ namespace SDKOCTitlePage
 								}
 								else
 								{
-									m_xmlDataSet = getDefaultDataForTitlePage(true,false);
+									moduleData = getDefaultDataForTitlePage(true,false);
+									m_xmlDataSet = moduleData;
 								}
 						  
 							}
@@ -500,6 +501,10 @@ namespace SDKOCTitlePage
 					{
 						resourcesFile += "_portrait.xml";
 					}
+				}
+				else
+				{
+					resourcesFile += "_portrait.xml";
 				}
 				m_bstrTemplateFilePath = resourcesFile;
 

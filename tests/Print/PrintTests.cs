@@ -187,6 +187,16 @@ namespace Tests.Print
 		}
 
 		[Fact]
+		public void EntryWithoutOrientationPrintsPortrait()
+		{
+			clsSDKOCTitlePage module = Start();
+			XmlDocument entry = new XmlDocument();
+			entry.LoadXml(Entry(module, "TitlePage", "portrait", WithCompany("ACME Instruments")));
+			((XmlElement)entry.SelectSingleNode("//PrintData")).RemoveAttribute("orientation");
+			Assert.EndsWith("XmlPenTitlePage_portrait.xml", Print(module, entry.OuterXml)[0]);
+		}
+
+		[Fact]
 		public void TitleDataComesFromRegistryReportDataFromDefaults()
 		{
 			clsSDKOCTitlePage module = Start();

@@ -71,7 +71,7 @@ namespace SDKOCTitlePage
 						}
 						else if(keyEvent == '\'') //ctrl+7
 						{
-							Select(selStart,-1);//select mark and selct after
+							Select(selStart,1);//select mark and selct after
 						}
 					}
 					else if(Control.ModifierKeys == Keys.Shift)
@@ -90,7 +90,7 @@ namespace SDKOCTitlePage
 						}
 						else if(keyEvent == '\'') //shift+7
 						{
-							Select(selStart,-1);//select mark and selct after
+							Select(selStart,1);//select mark and selct after
 						}
 					}
 					else 

@@ -232,7 +232,8 @@ namespace SDKOCTitlePage
 
 				// order data (workbench)
 				xNode = xDoc.SelectSingleNode("//PrintCatalogEntry/PrintData/ModuleData");
-				xNode = xNode.Attributes.GetNamedItem("moduleData");
+				if (xNode != null)
+					xNode = xNode.Attributes.GetNamedItem("moduleData");
 
 				if (xNode != null)
 				{
@@ -616,6 +617,7 @@ namespace SDKOCTitlePage
 			{
 				r = new XmlTextReader(xmlDataSet, XmlNodeType.Document, null);
 				r.XmlResolver = null;
+				ds.Tables["title"].Rows.Clear();
 				ds.ReadXml(r);
 			}
 			catch

@@ -142,7 +142,7 @@ namespace GenericParameterSelect
         /// </summary>
         public static bool IsNotUnique(string id)
         {
-            if (!id.StartsWith("__"))
+            if (!id.StartsWith("__") || id.Length <= 2)
                 return false;           // normal var, not for us
             id = id.Substring(2, 1);    // is next char a number?
             if (string.CompareOrdinal(id, "0") < 0)
@@ -331,6 +331,7 @@ namespace GenericParameterSelect
                                     matchedMenuItem._Matched = true;
                                     numUpdates++;
                                     lastMatchIdx = matchObsIdx;
+                                    lastMatchMatched = menuIdx;
 
                                     //also fix other items with same NotUniqueIdx
                                     int notUniqueIdx = matchedMenuItem._NotUniqueIdx;

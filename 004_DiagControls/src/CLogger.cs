@@ -89,13 +89,18 @@ namespace DiagControls
 			}
 			sFilename = sTempPath + sFilename ;
 
-			string sLog = _sbLog.ToString() ;
+			string sLog ;
+			lock (_sbLog)
+			{
+				sLog = _sbLog.ToString() ;
+			}
 			try
 			{
-				StreamWriter log = File.CreateText(sFilename) ;
-				log.Write(sLog) ;
-				log.Flush() ;
-				log.Close() ;
+				using (StreamWriter log = File.CreateText(sFilename))
+				{
+					log.Write(sLog) ;
+					log.Flush() ;
+				}
 			}
 			catch (Exception)
 			{

@@ -203,11 +203,13 @@ namespace DiagControls
                                 _bLastAvailable = bValue;
                                 _bFirstUpdateAvailable = false;
 
-                                // Visibility changes notify even before any value arrived; in that
-                                // case the initial value 0 is passed.
-                                foreach (CMessageData msg in _alMessages)
+                                // Visibility changes notify once a value has arrived.
+                                if (!_bFirstUpdateValue)
                                 {
-                                    MessageUpdate(msg, _oLastValue, _bLastAvailable);
+                                    foreach (CMessageData msg in _alMessages)
+                                    {
+                                        MessageUpdate(msg, _oLastValue, _bLastAvailable);
+                                    }
                                 }
                             }
                         }

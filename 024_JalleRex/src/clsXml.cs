@@ -100,6 +100,8 @@ namespace JalleRex
             {
                 m_sParseResult = e.Message;
                 m_bHasErrors = true;
+                if (SchemaStream != null)
+                    SchemaStream.Close();
                 return false;
             }
 
@@ -256,8 +258,7 @@ namespace JalleRex
                     // Expect XML
                     XmlTextReader reader = new XmlTextReader(stream);
 
-                    // Reads from the initial position, which gives the first node's outer XML
-                    // only. Leading content such as an XML declaration may yield "".
+                    reader.MoveToContent();
                     sRet = reader.ReadOuterXml();
 
                     // Clean up the resource and resource stream.

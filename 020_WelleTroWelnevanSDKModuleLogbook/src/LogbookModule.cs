@@ -36,7 +36,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
         const int _cyclicalTriggerTimeMS = -1;
         const byte _logBookAsciiDataLength = 46;
         const byte _logBookAsciiIndexLength = 6;
-#if LOGBOOK_RESOURCE_LABELS // out of the build: the readers use rows 0-8 of the [9,2] table in LogbookModule.3.cs
+#if LOGBOOK_RESOURCE_LABELS // out of the build: the readers use rows 0-8 of the [9,2] table in LogbookModule.Requests.cs
         /// <summary>
         /// Rows 0 and 2 hold the logbook names and rows 1 and 3 their units. Each of the five
         /// columns is one logbook, matching the five sets of name, progress, read and clear

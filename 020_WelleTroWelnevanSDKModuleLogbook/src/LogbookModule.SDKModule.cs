@@ -28,7 +28,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 		// -------------------------------------------------------------------
 
 		#region LogBookTypes Enum
-#if LOGBOOK_TYPES_V1 // out of the build: LogbookModule.4.cs declares the byte _LogBookTypes the answers are cast to
+#if LOGBOOK_TYPES_V1 // out of the build: LogbookModule.Wrappers.cs declares the byte _LogBookTypes the answers are cast to
 		private enum _LogBookTypes 
 		{
 			/// <summary>
@@ -48,7 +48,7 @@ namespace WelleTro.Welnevan.SDKModule.LogbookModule
 		#endregion
 
 		#region LogBookAttributes Enum
-#if LOGBOOK_STAGE_ATTRIBUTES // out of the build: LogbookModule.3.cs declares the _LogBookAttributes in use
+#if LOGBOOK_STAGE_ATTRIBUTES // out of the build: LogbookModule.Requests.cs declares the _LogBookAttributes in use
 		/// <summary>
 		/// These values are compared with byte 1 of each device answer, so they must keep the
 		/// device's codes.

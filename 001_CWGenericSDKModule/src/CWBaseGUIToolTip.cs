@@ -109,14 +109,14 @@ namespace CWGenericSDKModule
 						bool	bMarshalled	=	false;
 						try
 						{
-						System.Runtime.InteropServices.Marshal.StructureToPtr(tw, ptr, false);
-						bMarshalled		=	true;
+							System.Runtime.InteropServices.Marshal.StructureToPtr(tw, ptr, false);
+							bMarshalled		=	true;
 		
-						API.SendMessage(Handle, API.TTM_ADDTOOLW, 0, ptr);
-						tw = (API.TOOLINFO)System.Runtime.InteropServices.Marshal.PtrToStructure(ptr, typeof(API.TOOLINFO));
+							API.SendMessage(Handle, API.TTM_ADDTOOLW, 0, ptr);
+							tw = (API.TOOLINFO)System.Runtime.InteropServices.Marshal.PtrToStructure(ptr, typeof(API.TOOLINFO));
 	
-						API.SendMessage( Handle, API.TTM_SETMAXTIPWIDTH, 0, new IntPtr(_ciMaxTTTLength));
-						API.SendMessage( Handle, API.TTM_TRACKACTIVATE, 1, ptr);
+							API.SendMessage( Handle, API.TTM_SETMAXTIPWIDTH, 0, new IntPtr(_ciMaxTTTLength));
+							API.SendMessage( Handle, API.TTM_TRACKACTIVATE, 1, ptr);
 						}
 						finally
 						{

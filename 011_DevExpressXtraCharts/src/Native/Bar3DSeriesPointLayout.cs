@@ -39,8 +39,8 @@ namespace DevExpress.XtraCharts.Native {
 				// arrays must list corners in the same order.
 				facets[0] = new PlaneQuad(outerDiagramPoints[0], outerDiagramPoints[1], innerDiagramPoints[1], innerDiagramPoints[0], BoxPlane.Back | BoxPlane.Top);
 				facets[1] = new PlaneQuad(outerDiagramPoints[1], outerDiagramPoints[2], innerDiagramPoints[2], innerDiagramPoints[1], BoxPlane.Right | BoxPlane.Top);
-				facets[2] = new PlaneQuad(outerDiagramPoints[2], outerDiagramPoints[3], innerDiagramPoints[3], innerDiagramPoints[2], BoxPlane.Left | BoxPlane.Top);
-				facets[3] = new PlaneQuad(outerDiagramPoints[3], outerDiagramPoints[0], innerDiagramPoints[0], innerDiagramPoints[3], BoxPlane.Top | BoxPlane.Fore);
+				facets[2] = new PlaneQuad(outerDiagramPoints[2], outerDiagramPoints[3], innerDiagramPoints[3], innerDiagramPoints[2], BoxPlane.Fore | BoxPlane.Top);
+				facets[3] = new PlaneQuad(outerDiagramPoints[3], outerDiagramPoints[0], innerDiagramPoints[0], innerDiagramPoints[3], BoxPlane.Left | BoxPlane.Top);
 			}
 			this.box = box;
 		}

@@ -60,6 +60,25 @@ namespace Tests.Solvonex
         }
 
         [Fact]
+        public void MasterCalculate_ItemsSharingASlotLieInIt()
+        {
+            // Side stacks beside a vertical data view: A and B share the inner right slot.
+            PlotYAxis a = Item<PlotYAxis>("A", AlignmentQuadSide.Right, 0);
+            PlotYAxis b = Item<PlotYAxis>("B", AlignmentQuadSide.Right, 0);
+            PlotYAxis c = Item<PlotYAxis>("C", AlignmentQuadSide.Right, 1);
+            Master(100, Item<PlotDataView>("DV", AlignmentQuadSide.Bottom, 0), a, b, c);
+            Assert.Equal(Rectangle.FromLTRB(176, -1, 188, 100), b.Bounds);
+            Assert.Equal(Rectangle.FromLTRB(188, -1, 200, 100), c.Bounds);
+            // The horizontal stack: L and M share the outer left slot, the data view follows.
+            PlotYAxis l = Item<PlotYAxis>("L", AlignmentQuadSide.Left, 1);
+            PlotYAxis m = Item<PlotYAxis>("M", AlignmentQuadSide.Left, 1);
+            PlotDataView view = Item<PlotDataView>("DV", AlignmentQuadSide.Left, 0);
+            Master(100, l, m, view);
+            Assert.Equal(0, m.Bounds.Left);
+            Assert.Equal(Rectangle.FromLTRB(12, 0, 200, 100), view.Bounds);
+        }
+
+        [Fact]
         public void CompactQuadLists_RenumbersDockOrders()
         {
             PlotYAxis a = Item<PlotYAxis>("A", AlignmentQuadSide.Left, 12);

@@ -344,10 +344,10 @@ namespace Solvonex.Classes
 			left = Bounds.Left;
 			foreach (PlotLayoutBase item in ListHorz) 
 			{
-				// The break comes before the addition, so left stops at the start of the requested
-				// item's slot. This is the reverse of the vertical and left stacks, which step
-				// past the item's own slot.
-				if (item == value) break;
+				// The break comes before the addition, at the first item of the requested item's
+				// slot, so left stops at the start of that slot. This is the reverse of the
+				// vertical and left stacks, which step past the item's own slot.
+				if (item.DockOrder == value.DockOrder && item.DockSide == value.DockSide) break;
 				if (LocationShift(ref prev, item)) left += (item.DockMarginActual + item.DockDepthPixels);
 			}
 
@@ -383,7 +383,7 @@ namespace Solvonex.Classes
 			left = VertRight;
 			foreach (PlotLayoutBase item in ListRight) 
 			{
-				if (item == value) break;
+				if (item.DockOrder == value.DockOrder && item.DockSide == value.DockSide) break;
 				if (LocationShift(ref prev, item)) left += (item.DockMarginActual + item.DockDepthPixels);
 			}
 			

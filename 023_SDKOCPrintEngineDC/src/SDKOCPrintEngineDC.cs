@@ -551,8 +551,6 @@ namespace SDKOCPrintEngineDC
 			if (ErrorType != enumErrors.errorNoErrors)
 			{
 				onEndPrintWithError();
-				m_bErrors = false;
-				ErrorType = enumErrors.errorNoErrors;
 			}
 			else
 			{
@@ -708,11 +706,17 @@ namespace SDKOCPrintEngineDC
 								// the job and then pop it
 								if (m_printQueue.Count > 0)
 								{
-									// get first print job
-									module = ((clsModulePrint)m_printQueue[0]);
+									// get first print job, jobs marked with error are passed
+									int iJob = 0;
+									while (iJob < m_printQueue.Count - 1
+										&& ((clsModulePrint)m_printQueue[iJob]).PrintStatus == enumPrintJobStatus.eStatusError)
+									{
+										iJob++;
+									}
+									module = ((clsModulePrint)m_printQueue[iJob]);
 									// queue is not empty
 									bQueueEmpty = false;
-									// if marked with error proceed to next job
+									// if every job is marked with error there is none to print
 									if (module.PrintStatus == enumPrintJobStatus.eStatusError)
 									{
 										module = null;
@@ -735,8 +739,8 @@ namespace SDKOCPrintEngineDC
 									// if queue isn't empty then delete ready module and pop it from queue
 									if (m_printQueue.Count > 0)
 									{
-										((clsModulePrint)m_printQueue[0]).Destroy();
-										m_printQueue.RemoveAt(0);
+										module.Destroy();
+										m_printQueue.Remove(module);
 										m_iJobsToPrint--;
 									}
 									// queue is empty
@@ -752,6 +756,8 @@ namespace SDKOCPrintEngineDC
 							else
 							{
 								m_Errors = c_sErrorInPrintQueueManagement;
+								// nothing to print, go to signaled state
+								break;
 							}
 						}
 					}
@@ -1018,14 +1024,17 @@ namespace SDKOCPrintEngineDC
 		/// <returns>void</returns>
 		public void RemoveJob(int iPosition)
 		{
-			// get print document
-			m_PrintDoc.Cancel = true;
 			// do print queue operation
 			if (m_muxPrintQueueAccess.WaitOne())
 			{
 				// delete job from list
 				if (iPosition < m_printQueue.Count)
 				{
+					// cancel print document if the job is printing right now
+					if (((clsModulePrint)m_printQueue[iPosition]).PrintStatus == enumPrintJobStatus.eStatusPrinting)
+					{
+						m_PrintDoc.Cancel = true;
+					}
 					((clsModulePrint)m_printQueue[iPosition]).Destroy();
 					m_printQueue.RemoveAt(iPosition);
 				}

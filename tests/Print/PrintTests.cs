@@ -251,6 +251,7 @@ namespace Tests.Print
 	{
 		public int Pages;
 		public int Printed;
+		public bool Fails;
 		public enumModuleStatus? Ended;
 
 		public void Notify(enumNotifyType type, object info) { }
@@ -262,6 +263,8 @@ namespace Tests.Print
 
 		public void OnPrintNextPage(string id, int hDC, ref int cancel)
 		{
+			if (Fails)
+				throw new InvalidOperationException("page");
 			using (Graphics graphics = Graphics.FromHdc((IntPtr)hDC))
 				graphics.FillRectangle(Brushes.Black, 100, 100 + 50 * Printed, 300, 40);
 			Printed++;
@@ -332,6 +335,29 @@ namespace Tests.Print
 			Assert.Equal(new[] { "dc_1.png", "dc_2.png", "dc_3.png" }, Directory.GetFiles(_Out).Select(Path.GetFileName).OrderBy(f => f));
 			using (Bitmap page = new Bitmap(Path.Combine(_Out, "dc_2.png")))
 				Assert.True(PrintSupport.Ink(page, new Rectangle(100, 150, 300, 40)) > 10000);
+		}
+
+		[Fact]
+		public void FailedJobIsReportedAndLaterJobsPrintPastIt()
+		{
+			DCModule failing = new DCModule { Pages = 1, Fails = true };
+			Add(failing);
+			_Engine.StartPrint(1);
+			Assert.True(Wait(() => _Engine.GetPrintQueueStatus() != enumPrintQueueStatus.ePQBusy));
+			Assert.Equal(enumPrintQueueStatus.ePQError, _Engine.GetPrintQueueStatus());
+			Assert.Contains("Error in OnPrintPage callback call", _Engine.GetErrors());
+			Assert.Equal(enumModuleStatus.eStatusPrintingCancel, failing.Ended);
+			// The failed job stays at the head until it is removed; the next job prints past it,
+			// and removing the failed one does not cancel it.
+			DCModule endless = new DCModule { Pages = int.MaxValue };
+			Add(endless);
+			_Engine.StartPrint(1);
+			Assert.True(Wait(() => endless.Printed >= 2), "printed");
+			_Engine.RemoveJob(0);
+			int printed = endless.Printed;
+			Assert.True(Wait(() => endless.Printed >= printed + 3), "printing on");
+			Assert.Null(endless.Ended);
+			_Engine.CancelPrinting(enumModuleStatus.eStatusPrintingCancel);
 		}
 
 		[Fact]

@@ -325,57 +325,65 @@ namespace LorraFen.ParameterReader
 					}
 
 
-					// During release, every item other than the release request is dequeued
-					// without being executed.
-					if (_bReleaseActive)
+					// A handler that throws drops its item like a processed one, so the loop goes on
+					// and later Adds find the queue empty again.
+					try
 					{
-						if(PRQItem._enQueueItemType == CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_RELEASEQUEUE)	
+						// During release, every item other than the release request is dequeued
+						// without being executed.
+						if (_bReleaseActive)
 						{
-							ExecuteRelease(PRQItem);
+							if(PRQItem._enQueueItemType == CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_RELEASEQUEUE)	
+							{
+								ExecuteRelease(PRQItem);
+							}
+						}
+						else
+						{
+							switch(PRQItem._enQueueItemType)
+							{
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ONASYNCRESULT:
+									GotOnAsyncResult(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ONLABELRESULT:
+									GotLabelResult(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ONOBSERVERRESULT:
+									GotObserverResult(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQOBSERVER:
+									ReqObs(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ADDOBSERVERATTRIBUTE:
+									AddObsAttr(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_RELEASEOBS:
+									RelObs(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQLABELOBS:
+									ReqLabelObs(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQENUMLABELOBS:
+									ReqEnumLabelObs(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_RELEASELABELOBS:
+									ReleaseLabelObs(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_STARTMENU:
+									StartMenu(PRQItem);
+									break;
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_EXITMENU:
+									ExitMenu(PRQItem);
+									break;
+								// this always has to be the last option....
+								case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQSDKMODULE:
+									ReqSDKModule(PRQItem);
+									break;							
+							}
 						}
 					}
-					else
+					catch(Exception)
 					{
-						switch(PRQItem._enQueueItemType)
-						{
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ONASYNCRESULT:
-								GotOnAsyncResult(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ONLABELRESULT:
-								GotLabelResult(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ONOBSERVERRESULT:
-								GotObserverResult(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQOBSERVER:
-								ReqObs(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_ADDOBSERVERATTRIBUTE:
-								AddObsAttr(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_RELEASEOBS:
-								RelObs(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQLABELOBS:
-								ReqLabelObs(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQENUMLABELOBS:
-								ReqEnumLabelObs(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_RELEASELABELOBS:
-								ReleaseLabelObs(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_STARTMENU:
-								StartMenu(PRQItem);
-								break;
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_EXITMENU:
-								ExitMenu(PRQItem);
-								break;
-							// this always has to be the last option....
-							case CPRQueueItem.QUEUEITEMTYPE.QUEUEITEMTYPE_REQSDKMODULE:
-								ReqSDKModule(PRQItem);
-								break;							
-						}
 					}
 		
 

@@ -392,14 +392,16 @@ namespace Tests.Print
 	public class ParameterPrintTests
 	{
 		[Theory]
-		[InlineData(enumSDKConnectionState.SDK_CONNECTED, "OnlineParameters", "Online parameters", "Setup / Display")]
-		[InlineData(enumSDKConnectionState.SDK_DISCONNECTED, "OfflineParameters", "Offline parameters", "Setup (offline)")]
-		public void PrintReadsMenusAndParametersOfFunctionIds(enumSDKConnectionState state, string entry, string description, string menu)
+		[InlineData(enumSDKConnectionState.SDK_CONNECTED, "OnlineParameters", "Online parameters", "Setup / Display", "")]
+		[InlineData(enumSDKConnectionState.SDK_DISCONNECTED, "OfflineParameters", "Offline parameters", "Setup (offline)", "")]
+		// The read starts once the pre value is written.
+		[InlineData(enumSDKConnectionState.SDK_CONNECTED, "OnlineParameters", "Online parameters", "Setup / Display", "|PrePostParameterID=DAMPING|PrePostValuePre=1|PrePostValuePost=3")]
+		public void PrintReadsMenusAndParametersOfFunctionIds(enumSDKConnectionState state, string entry, string description, string menu, string prePost)
 		{
 			SDKHost.HostManager manager = HostTestSupport.NewManager();
 			manager.ConnectionState = state;
 			CParameterPrint module = new CParameterPrint();
-			SDKHost.ModuleWindow window = HostTestSupport.Show(manager, module, "ParameterPrint", "FunctionID=4;2|StructureModuleID=StructureModule");
+			SDKHost.ModuleWindow window = HostTestSupport.Show(manager, module, "ParameterPrint", "FunctionID=4;2|StructureModuleID=StructureModule" + prePost);
 			try
 			{
 				module.Notify(enumNotifyType.enumNotifyType_CALLBACK, new PrintCallback());

@@ -1088,11 +1088,13 @@ namespace LorraFen.ParameterReader
             set
             {
                 _enSDKAsyncStatus = value;
-                // Only these five status values advance the pre-write, refresh and post-write
-                // sequence through PrePostActionContinue. Any other value, including WorkerBusy,
-                // is just stored. The whole write and refresh chain therefore moves on only when
-                // the SDK sets one of these five values on this object.
-                if(SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatusCancelled == _enSDKAsyncStatus
+                // Only these final status values, success or error, advance the pre-write,
+                // refresh and post-write sequence through PrePostActionContinue. Any other value,
+                // including WorkerBusy, is just stored. The whole write and refresh chain therefore
+                // moves on only when the SDK sets one of these values on this object.
+                if(SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatus_SUCCESS == _enSDKAsyncStatus
+                    || SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatus_FAILURE == _enSDKAsyncStatus
+                    || SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatusCancelled == _enSDKAsyncStatus
                     || SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatusProgramError == _enSDKAsyncStatus
                     || SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatusProtocolNoResponse == _enSDKAsyncStatus
                     || SDKTYPELIBLib.enumSDKAsyncStatus.enumSDKAsyncStatusContextError == _enSDKAsyncStatus

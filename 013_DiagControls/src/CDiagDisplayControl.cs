@@ -490,7 +490,8 @@ namespace DiagControls
 					endIdx = endIdxNew;
 					if((endIdxNew + _csLangIdSeparator.Length) < sText.Length && sText.Substring(endIdxNew + _csLangIdSeparator.Length, _csLangIdSeparator.Length) == _csLangIdSeparator)
 					{
-						endIdx += _csLangIdSeparator.Length;
+						// an escaped (doubled) separator: search on past the pair
+						endIdx += 2 * _csLangIdSeparator.Length;
 					}
 					else
 					{

@@ -174,6 +174,13 @@ namespace Tests.Diag
 		}
 
 		[Fact]
+		public void LanguageTextKeepsAnEscapedSeparator()
+		{
+			MethodInfo langText = typeof(CDiagDisplayControl).GetMethod("LangText", BindingFlags.NonPublic | BindingFlags.Static);
+			Assert.Equal("Terminals 1|2", (string)langText.Invoke(null, new object[] { "|en|Terminals 1||2|de|Klemmen 1||2", "en" }));
+		}
+
+		[Fact]
 		public void DiagnosticXmlBreakingTheSchemaIsRefused()
 		{
 			string good = Path.Combine(HostTestSupport.SampleDevice, "diagnostic.xml");

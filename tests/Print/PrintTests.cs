@@ -170,6 +170,15 @@ namespace Tests.Print
 			Assert.Contains("name=\"ReportPage\" description=\"Report page\"", catalog);
 		}
 
+		[Fact]
+		public void CatalogGivenAsTextIsValidated()
+		{
+			string catalog = "";
+			Start().GetPrintCatalog("TitlePage", ref catalog);
+			SDKOCTitlePage.Classes.clsXml xml = new SDKOCTitlePage.Classes.clsXml();
+			Assert.True(xml.LoadValidateXml(clsSDKOCTitlePage.XmlSchemaPath, catalog, SDKOCTitlePage.Classes.clsXml.enumXmlLoadingType.XmlAsText), xml.ValidationResult);
+		}
+
 		[Theory]
 		[InlineData("TitlePage", "portrait")]
 		[InlineData("TitlePage", "landscape")]

@@ -76,7 +76,8 @@ namespace SDKOCTitlePage.Classes
 			try 
 			{
 				
-				if ( LoadingType == enumXmlLoadingType.XmlAsResource)
+				// Xml given as text is validated against the schema resource.
+				if ( LoadingType == enumXmlLoadingType.XmlAsResource || LoadingType == enumXmlLoadingType.XmlAsText)
 				{
 					xmlSchemaStream = assem.GetManifestResourceStream(XmlSchemaPath);
 					if ( xmlSchemaStream == null)

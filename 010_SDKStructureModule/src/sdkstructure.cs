@@ -363,11 +363,15 @@ namespace SDKStructureModule
 
 		#region IStructureXMLGetter
 		/// <summary>
-		/// Throws if the navigation file has never been loaded, since _Dianav is still null.
+		/// Loads the navigation file if no lookup has; null when it cannot be loaded.
 		/// </summary>
 		public string InnerDoc()
 		{
-			return _Dianav.InnerXml;
+			lock(_LockMemberAccess)
+			{
+				dynActivateDianav();
+				return _bDianavActivated ? _Dianav.InnerXml : null;
+			}
 		}
 
 		#endregion

@@ -16,6 +16,7 @@ namespace Tests.Core
 		{
 			var s = new SDKStructure();
 			s.Initialize("StructureModule", 0, "", new FakeHost());
+			Assert.Contains("MOD_ID=\"ModA\"", s.InnerDoc());   // before any lookup
 			bool online;
 			IStructureModules mods = s.GetModulesForFunctionId(1, out online);
 			Assert.True(online);
